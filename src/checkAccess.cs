@@ -286,7 +286,7 @@ public class checkAccess : MonoBehaviour {
 			objMsgbox.text = dataUtil.loadLocale("facebook_locale", dataSystem.getOption("LANG"), 3);
 			plugFacebook plugfb = this.GetComponent<plugFacebook>();
 			
-			plugfb.OnFacebookInfo();
+			plugfb.StartCoroutine("OnFacebookInfo");
 		} else { // refer complete - > load
 			objMsgbox.text = dataUtil.loadLocale("system_locale", dataSystem.getOption("LANG"), 12);
 			yield return new WaitForSeconds(0.25f);

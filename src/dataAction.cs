@@ -184,10 +184,10 @@ public class dataAction : MonoBehaviour {
 		}
 	}
 	private static void checkTimerException() {
-		if(dataSystem.getMagnet()){ setTimer(11, 99999f); }
-		if(dataSystem.getDoubleGold()){ setTimer(13, 99999f); }
-		if(dataSystem.getDoubleScore()){ setTimer(14, 99999f); }
-		if(dataSystem.getDoubleDamage()){ setTimer(15, 99999f); }
+		if(dataSystem.getMagnet() && !dataTimer.ContainsKey(11)){ setTimer(11, 99999f); }
+		if(dataSystem.getDoubleGold() && !dataTimer.ContainsKey(13)){ setTimer(13, 99999f); }
+		if(dataSystem.getDoubleScore() && !dataTimer.ContainsKey(14)){ setTimer(14, 99999f); }
+		if(dataSystem.getDoubleDamage() && !dataTimer.ContainsKey(15)){ setTimer(15, 99999f); }
 	}
 	
 	// getTimer
@@ -256,6 +256,7 @@ public class dataAction : MonoBehaviour {
 	
 	// charShield
 	public static void charShield() {
-		
+		dataSystem.setBufShield(true);
+		dataSystem.addShieldCount(1);
 	}
 }

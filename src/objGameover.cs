@@ -56,7 +56,7 @@ public class objGameover : MonoBehaviour {
                 tmpObj.name = "OverRanking_" + (++rank);
                 tmpObj.transform.FindChild("Name").GetComponent<UILabel>().text = hashTemp["Name"].ToString();
                 tmpObj.transform.FindChild("Score").GetComponent<UILabel>().text = hashTemp["Score"].ToString();
-                tmpObj.transform.FindChild("Profile").GetComponent<plugProfileImage>().setUrl(hashTemp["Picture"].ToString());
+                tmpObj.transform.FindChild("Profile").GetComponent<objLoadProfile>().url = hashTemp["Picture"].ToString();
                 // Ranks 1 to 3 show medal sprites; the rest show the number.
                 if (rank <= 3)
                 {

@@ -21,9 +21,9 @@ public class objPage2Event : MonoBehaviour
 	
 	public void OnReceived() {
 		
-		// Toggles the stored "Received" option between "0" and "1".
-		dataSystem.setOption("Received",int.Parse(dataSystem.getOption("Received").ToString()) == 1 ? "0" : "1");
-		transform.FindChild("btnReceived/Background").GetComponent<UISprite>().spriteName = "ranking_icon_push_" + (int.Parse(dataSystem.getOption("Received").ToString()) == 1 ? "on" : "off");
+		// Toggles the stored "RECEIVED" option between "0" and "1".
+		dataSystem.setOption("RECEIVED",int.Parse(dataSystem.getOption("RECEIVED").ToString()) == 1 ? "0" : "1");
+		transform.FindChild("btnReceived/Background").GetComponent<UISprite>().spriteName = "ranking_icon_push_" + (int.Parse(dataSystem.getOption("RECEIVED").ToString()) == 1 ? "on" : "off");
 	}
 	
 	// 선물 보내기

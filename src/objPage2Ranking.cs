@@ -181,6 +181,7 @@ public class objPage2Ranking : MonoBehaviour
 					// Friend images come from locally stored friend data keyed by the Facebook id
 					// in the reply.
 					Hashtable fd = dataSystem.getFriend(facebookRank[1].Value);
+					dataSystem.setFriend(facebookRank[1].Value, "Score", facebookRank[5].Value);
 					wr.setUser(
 							facebookRank[2].Value,				// NAME
 							facebookRank[3].Value,				// LEVEL

@@ -31,7 +31,7 @@ public class objPageEvent : MonoBehaviour {
 			}
 			
 			usePage = startPage;
-			StartCoroutine ("runRequest", usePage);
+			StartCoroutine ("runRequest");
 		}
 		
 	}

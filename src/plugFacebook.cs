@@ -5,7 +5,7 @@ using Facebook.MiniJSON;
 
 using SimpleJSON;
 
-public class checkFacebook : MonoBehaviour {
+public class plugFacebook : MonoBehaviour {
 	
 	public UILabel system_msg;
 	public bool inAuto;
@@ -122,6 +122,13 @@ public class checkFacebook : MonoBehaviour {
 				tmpInfo.Add("picture", data["data"][j]["picture"]["data"]["url"].Value);
 				tmpFriends.Add(data["data"][j]["id"].Value, tmpInfo);
 				
+				Hashtable tmpFriend = new Hashtable();
+				tmpFriend.Add("Name", tmpInfo["name"]);
+				tmpFriend.Add("Picture", tmpInfo["picture"]);
+				tmpFriend.Add("FRIMAGE", tmpInfo["picture"]);
+				tmpFriend.Add("Score", "0");
+				dataSystem.dataFriends[data["data"][j]["id"].Value] = tmpFriend;
+				
 				FBUser["friends_all"] += (FBUser["friends_all"].ToString() != string.Empty ? ":" : string.Empty) + data["data"][j]["id"].Value;
 			}
 			FBUser.Add("friends", tmpFriends);
@@ -148,6 +155,7 @@ public class checkFacebook : MonoBehaviour {
 				tmpInfo.Add("picture", data["data"][j]["picture"]["data"]["url"].Value);
 				
 				tmpInvites.Add(data["data"][j]["id"].Value, tmpInfo);
+				dataSystem.dataInviteFriends[data["data"][j]["id"].Value] = tmpInfo;
 
 			}
 			FBUser.Add("invites", tmpInvites);
@@ -156,6 +164,12 @@ public class checkFacebook : MonoBehaviour {
 		} else {
 			StartCoroutine("chkAuth");
 		}
+	}
+
+	public void RunInvite () {
+		string[] tmpInvites = new string[dataSystem.dataInviteFriends.Count];
+		dataSystem.dataInviteFriends.Keys.CopyTo(tmpInvites, 0);
+		FB.AppRequest(dataUtil.loadLocale("facebook_locale",dataSystem.getOption("LANG"),6), tmpInvites);
 	}
 
 	IEnumerator chkAuth () {
@@ -223,7 +237,7 @@ public class checkFacebook : MonoBehaviour {
 			yield break;
 		}
 		
-		dataSystem.setOpenDataStage(www.text);
+		dataSystem.setOpenDataStage(JSON.Parse(www.text));
 		
 		// cdata - item
 		udata = new Hashtable();
@@ -240,7 +254,7 @@ public class checkFacebook : MonoBehaviour {
 			yield break;
 		}
 		
-		dataSystem.setOpenDataItem(www.text);
+		dataSystem.setOpenDataItem(JSON.Parse(www.text));
 		
 		system_msg.text = dataUtil.loadLocale("system_locale",dataSystem.getOption("LANG"),10);
 		
