@@ -178,8 +178,8 @@ public abstract class UITweener : MonoBehaviour
 	public AnimationCurve animationCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
-	float factor, wait = -1f;
-	bool forward = true;
+	float factor, wait;
+	bool forward = true, begun;
 
 	public float tweenFactor { get { return factor; } }
 
@@ -189,12 +189,12 @@ public abstract class UITweener : MonoBehaviour
 		forward = f;
 		enabled = true;
 	}
-	public void ResetToBeginning() { factor = forward ? 0f : 1f; wait = -1f; sample(); }
+	public void ResetToBeginning() { factor = forward ? 0f : 1f; begun = false; sample(); }
 
 	void Update()
 	{
 		float dt = ignoreTimeScale ? engineHost.step : Time.deltaTime;
-		if(wait < 0f) wait = delay;
+		if(!begun) { begun = true; wait = delay; }
 		if(wait > 0f) { wait -= dt; return; }
 		factor += (duration > 0f ? dt / duration : 1f) * (forward ? 1f : -1f);
 		if(style == Style.Loop && factor > 1f) factor -= 1f;
@@ -205,7 +205,7 @@ public abstract class UITweener : MonoBehaviour
 		if(end)
 		{
 			enabled = false;
-			wait = -1f;
+			begun = false;
 			UITweener before = current;
 			current = this;
 			EventDelegate.Execute(onFinished);

@@ -242,6 +242,8 @@ namespace UnityEngine
 
 		// find
 
+		public static GameObject[] rootObjects() { return roots.ToArray(); }
+
 		internal static IEnumerable<GameObject> sceneObjects()
 		{
 			foreach(GameObject g in roots.ToArray())
@@ -323,7 +325,7 @@ namespace UnityEngine
 			for(Type t = from.GetType(); t != typeof(Component) && t != null; t = t.BaseType)
 				foreach(FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if(f.IsNotSerialized || f.IsInitOnly) continue;
+					if((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly) continue;
 					if(!f.IsPublic && t.Assembly != stubs && f.GetCustomAttribute<SerializeField>() == null) continue;
 					f.SetValue(to, remap(f.GetValue(from), map));
 				}
