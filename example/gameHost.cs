@@ -10,7 +10,7 @@ public static class gameHost
 {
 	public static GameServer.gameServer server;
 
-	public static void start(string device, string dataFolder)
+	public static void start(string device, string dataFolder, string scene = "Intro")
 	{
 		stop();
 		engineHost.reset();
@@ -22,7 +22,8 @@ public static class gameHost
 		startScenes.register();
 		mainScene.register();
 		playScenes.register();
-		engineHost.load("Intro");
+		testScene.register();
+		engineHost.load(scene);
 	}
 
 	public static void stop()

@@ -6,12 +6,14 @@ using UnityEngine;
 public class hostTest
 {
 	protected GameServer.gameServer server { get { return gameHost.server; } }
+	protected List<string> printed = new List<string>();
 
-	protected void start(string device = "device-test")
+	protected void start(string device = "device-test", string scene = "Intro")
 	{
 		testGame.reset();
 		FB.reset();
-		gameHost.start(device, Application.dataPath);
+		engineHost.output = printed.Add;
+		gameHost.start(device, Application.dataPath, scene);
 	}
 
 	protected void run(params string[] lines)
