@@ -31,6 +31,7 @@ public static class testGame
 		dataSystem.dataRankingFacebook = null;
 		dataSystem.resetCharSpeed(); dataSystem.resetCharDamage(); dataSystem.resetBulletChargeCount(); dataSystem.resetBulletChargeTime();
 		dataSystem.resetBulletLength(); dataSystem.resetBulletSpeed(); dataSystem.resetMeteorSpeed(); dataSystem.resetShieldCount();
+		dataSystem.bulIdleCount = 1;
 		foreach(bool b in new bool[] { false })
 		{
 			dataSystem.setMagnet(b); dataSystem.setBufMagnet(b); dataSystem.setShield(b); dataSystem.setBufShield(b);
