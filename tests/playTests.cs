@@ -27,9 +27,13 @@ public class playTests : hostTest, System.IDisposable
 	void enter(params int[] items)
 	{
 		buy(items);
+		if(seed >= 0) UnityEngine.Random.seed(seed);
 		engineHost.load("inGame");
 		run("wait 1.1", "click Continue", "wait 1.6");
 	}
+
+	// Where chance decides (themes, drops, comets), the round starts from this seed.
+	int seed = -1;
 
 	GameObject find(string path) { return gameHost.find(path); }
 	Vector3 at(string path) { return find(path).transform.localPosition; }
@@ -64,7 +68,7 @@ public class playTests : hostTest, System.IDisposable
 	public void J30_roundStart()
 	{
 		buy(67, 68);
-		UnityEngine.Random.seed(2);
+		seed = 2;
 		engineHost.load("inGame");
 		run("wait 1.1");
 		Assert.True(shown("GamePanel/Character"));
@@ -92,7 +96,7 @@ public class playTests : hostTest, System.IDisposable
 	[Fact]
 	public void J31_waves()
 	{
-		UnityEngine.Random.seed(2);
+		seed = 2;
 		enter(69);
 		Assert.Equal(1, dataSystem.getStage());
 		Assert.Equal(new string[]{ "Meteor_1_1_2", "Meteor_1_1_2" }, names("Meteor"));
@@ -244,7 +248,7 @@ public class playTests : hostTest, System.IDisposable
 	[Fact]
 	public void J38_comets()
 	{
-		UnityEngine.Random.seed(4);
+		seed = 4;
 		enter();
 		run("wait 40");
 		Assert.Equal(3, dataSystem.getStage());
@@ -265,7 +269,7 @@ public class playTests : hostTest, System.IDisposable
 	[Fact]
 	public void J39_drops()
 	{
-		UnityEngine.Random.seed(2);
+		seed = 2;
 		enter(68, 69);
 		run("press UseItem2 0.1", "press UseItem3 0.1", "wait 3");
 		// the magnet pulled the gold chest under the player; the coin fell out of its reach
