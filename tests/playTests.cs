@@ -68,7 +68,7 @@ public class playTests : hostTest, System.IDisposable
 	public void J30_roundStart()
 	{
 		buy(67, 68);
-		seed = 2;
+		UnityEngine.Random.seed(2);
 		engineHost.load("inGame");
 		run("wait 1.1");
 		Assert.True(shown("GamePanel/Character"));

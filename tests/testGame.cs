@@ -20,6 +20,7 @@ public static class testGame
 	public static void reset()
 	{
 		engineHost.reset();
+		UnityEngine.Random.seed(1);
 		string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + System.Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(dir);
 		Application.dataPath = dir;
