@@ -131,6 +131,14 @@ public class startTests : hostTest
 		Assert.Equal("0", dataSystem.getFriend("fb_100001", "Score"));
 		Assert.True(dataSystem.dataInviteFriends.ContainsKey("fb_300001"));
 
+		// signed in, the game start loads the player's data and hands over to the social flow
+		engineHost.errors.Clear();
+		engineHost.load("Start");
+		run("wait 1", "click btnGameStart", "wait 7");
+		Assert.Equal("Main", scene());
+		Assert.Equal("SamPlayer", dataSystem.getUserStats("USRNAME"));
+		Assert.Empty(engineHost.errors);
+
 		engineHost.load("Start");
 		run("send Access OnFacebookLogout");
 		Assert.Equal("Start", scene());

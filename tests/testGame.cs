@@ -33,12 +33,9 @@ public static class testGame
 		dataSystem.resetCharSpeed(); dataSystem.resetCharDamage(); dataSystem.resetBulletChargeCount(); dataSystem.resetBulletChargeTime();
 		dataSystem.resetBulletLength(); dataSystem.resetBulletSpeed(); dataSystem.resetMeteorSpeed(); dataSystem.resetShieldCount();
 		dataSystem.bulIdleCount = 1;
-		foreach(bool b in new bool[] { false })
-		{
-			dataSystem.setMagnet(b); dataSystem.setBufMagnet(b); dataSystem.setShield(b); dataSystem.setBufShield(b);
-			dataSystem.setDoubleScore(b); dataSystem.setBufDoubleScore(b); dataSystem.setDoubleGold(b); dataSystem.setBufDoubleGold(b);
-			dataSystem.setDoubleDamage(b); dataSystem.setBufDoubleDamage(b); dataSystem.setDoubleExp(b); dataSystem.setBufDoubleExp(b);
-		}
+		dataSystem.setMagnet(false); dataSystem.setBufMagnet(false); dataSystem.setShield(false); dataSystem.setBufShield(false);
+		dataSystem.setDoubleScore(false); dataSystem.setBufDoubleScore(false); dataSystem.setDoubleGold(false); dataSystem.setBufDoubleGold(false);
+		dataSystem.setDoubleDamage(false); dataSystem.setBufDoubleDamage(false); dataSystem.setDoubleExp(false); dataSystem.setBufDoubleExp(false);
 		dataAction.clearTimer();
 	}
 
