@@ -181,15 +181,12 @@ public abstract class UITweener : MonoBehaviour
 	float factor, wait;
 	bool forward = true, begun;
 
-	public float tweenFactor { get { return factor; } }
-
 	public void Play() { Play(true); }
 	public void Play(bool f)
 	{
 		forward = f;
 		enabled = true;
 	}
-	public void ResetToBeginning() { factor = forward ? 0f : 1f; begun = false; sample(); }
 
 	void Update()
 	{

@@ -27,8 +27,6 @@ namespace UnityEngine
 
 		public static void Destroy(Object o) { if(o != null) engineHost.destroyLater(o); }
 		public static void Destroy(Object o, float t) { if(o != null) engineHost.destroyAfter(o, t); }
-		public static void DestroyImmediate(Object o) { if(o != null) engineHost.destroyNow(o); }
-		public static void DontDestroyOnLoad(Object o) {}
 
 		public static Object Instantiate(Object o) { return engineHost.instantiate(o); }
 		public static Object Instantiate(Object o, Vector3 position, Quaternion rotation)
@@ -85,12 +83,6 @@ namespace UnityEngine
 				if(t.IsInstanceOfType(c) && !c.destroyed) return c;
 			return null;
 		}
-		public T[] GetComponents<T>() where T : class
-		{
-			List<T> r = new List<T>();
-			foreach(Component c in components) if(c is T && !c.destroyed) r.Add(c as T);
-			return r.ToArray();
-		}
 		public T[] GetComponentsInChildren<T>() where T : class { return transform.GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool inactive) where T : class { return transform.GetComponentsInChildren<T>(inactive); }
 
@@ -132,7 +124,6 @@ namespace UnityEngine
 		public Rigidbody rigidbody { get { return go.rigidbody; } }
 		public T GetComponent<T>() where T : class { return go.GetComponent<T>(); }
 		public Component GetComponent(Type t) { return go.GetComponent(t); }
-		public T[] GetComponents<T>() where T : class { return go.GetComponents<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : class { return go.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool inactive) where T : class { return go.GetComponentsInChildren<T>(inactive); }
 		public void SendMessage(string method) { go.SendMessage(method, null); }
@@ -147,9 +138,6 @@ namespace UnityEngine
 		public Vector3 localPosition;
 		public Vector3 localScale = Vector3.one;
 		public Quaternion rotation = Quaternion.identity;
-		public Quaternion localRotation { get { return rotation; } set { rotation = value; } }
-		public Vector3 localEulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 
 		public Transform parent
 		{
@@ -180,7 +168,6 @@ namespace UnityEngine
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int i) { return children[i]; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
-		public void Translate(Vector3 v) { localPosition += v; }
 
 		public Transform Find(string path)
 		{
@@ -195,7 +182,6 @@ namespace UnityEngine
 			return t;
 		}
 		public Transform FindChild(string path) { return Find(path); }
-		public bool IsChildOf(Transform t) { return this == t || (p != null && p.IsChildOf(t)); }
 
 		public new T[] GetComponentsInChildren<T>(bool inactive) where T : class
 		{
@@ -232,15 +218,11 @@ namespace UnityEngine
 		public WaitForSeconds(float s) { seconds = s; }
 	}
 	public class WaitForEndOfFrame : YieldInstruction {}
-	public class WaitForFixedUpdate : YieldInstruction {}
 
 	public class MonoBehaviour : Behaviour
 	{
 		[NonSerialized] internal bool awoken, started;
 		[NonSerialized] internal List<Coroutine> routines = new List<Coroutine>();
-
-		public bool useGUILayout;
-		public static void print(object m) { Debug.Log(m); }
 
 		static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 		internal MethodInfo method(string n)

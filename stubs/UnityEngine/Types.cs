@@ -25,11 +25,8 @@ namespace UnityEngine
 		public Vector3(float x, float y) : this(x, y, 0) {}
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
-		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
 		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
-		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
-		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return a + (b - a) * Mathf.Clamp01(t); }
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
@@ -54,8 +51,6 @@ namespace UnityEngine
 		Vector3 e;
 		public static Quaternion identity { get { return new Quaternion(); } }
 		public static Quaternion Euler(Vector3 v) { Quaternion q = new Quaternion(); q.e = v; return q; }
-		public static Quaternion Euler(float x, float y, float z) { return Euler(new Vector3(x, y, z)); }
-		public Vector3 eulerAngles { get { return e; } }
 		public static Quaternion operator *(Quaternion a, Quaternion b) { return Euler(a.e + b.e); }
 	}
 
@@ -111,14 +106,12 @@ namespace UnityEngine
 		public static float Floor(float f) { return (float)Math.Floor(f); }
 		public static float Round(float f) { return (float)Math.Round(f); }
 		public static float Clamp01(float f) { return f < 0 ? 0 : f > 1 ? 1 : f; }
-		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 	}
 
 	public static class Random
 	{
 		static System.Random r = new System.Random();
 		public static void seed(int s) { r = new System.Random(s); }
-		public static float value { get { return (float)r.NextDouble(); } }
 		public static float Range(float a, float b) { return a + (float)r.NextDouble() * (b - a); }
 		public static int Range(int a, int b) { return b > a ? r.Next(a, b) : a; }
 	}
@@ -277,7 +270,6 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Quaternion rotation = Quaternion.identity;
-		public bool isKinematic;
 		public void MoveRotation(Quaternion q) { rotation = q; transform.rotation = q; }
 	}
 
@@ -291,7 +283,7 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public float volume = 1f;
-		public bool mute, loop, playOnAwake = true;
+		public bool mute, loop;
 		public void Play() {}
 		public void Stop() {}
 	}

@@ -194,7 +194,7 @@ namespace UnityEngine
 				if(c.done || c.owner.destroyed || !c.owner.gameObject.activeInHierarchy) continue;
 				if((c.wait is WaitForEndOfFrame) != endOfFrame) continue;
 				object w = c.wait;
-				bool ready = w == null || w is WaitForEndOfFrame || w is WaitForFixedUpdate
+				bool ready = w == null || w is WaitForEndOfFrame
 					|| (w is WaitForSeconds && Time.time >= c.until - 0.00001f)
 					|| (w is WWW && ((WWW)w).isDone)
 					|| (w is Coroutine && ((Coroutine)w).done);
