@@ -24,6 +24,7 @@ public static class gameHost
 		playScenes.register();
 		testScene.register();
 		engineHost.load(scene);
+		engineHost.frame();
 	}
 
 	public static void stop()
@@ -57,7 +58,7 @@ public static class gameHost
 				case "hit": touch(w[1], w[2], "OnTriggerEnter", "OnTriggerStay"); break;
 				case "leave": touch(w[1], w[2], "OnTriggerExit"); break;
 				case "send": find(w[1]).SendMessage(w[2], w.Count > 3 ? string.Join(" ", w.Skip(3)) : null); break;
-				case "wait": engineHost.run(float.Parse(w[1])); return;
+				case "wait": run(float.Parse(w[1])); return;
 				case "show": show(w.Count > 1 ? w[1] : null); return;
 				default: engineHost.output("unknown command: " + w[0]); return;
 			}
@@ -71,10 +72,20 @@ public static class gameHost
 		string n = button.TrimEnd('+', '-');
 		Input.buttons.Add(n);
 		if(n != button) Input.axes[n] = button.EndsWith("-") ? -1f : 1f;
-		engineHost.run(Math.Max(seconds, engineHost.step));
+		run(Math.Max(seconds, engineHost.step));
 		Input.buttons.Remove(n);
 		Input.axes.Remove(n);
 		engineHost.frame();
+	}
+
+	// Runs frames for the seconds; the server stand-in's clock moves with them, so the world keeps one clock.
+	static void run(float seconds)
+	{
+		for(float t = 0; t < seconds - engineHost.step / 2; t += engineHost.step)
+		{
+			server.advance(engineHost.step);
+			engineHost.frame();
+		}
 	}
 
 	static void touch(string a, string b, params string[] messages)

@@ -97,7 +97,7 @@ public static class mainPages
 			ui.sprite(page, "Title/Ranking_" + t + "/Background", "ranking_tab_on").enabled = t == "World";
 		}
 		ui.add(page, "Ranking (Clipped View)", typeof(UIPanel));
-		ui.add(page, "Ranking (Clipped View)/Grid");
+		ui.add(page, "Ranking (Clipped View)/Grid", typeof(UIGrid), typeof(objGrid));
 		GameObject connect = ui.hidden(ui.add(page, "connectFacebook"));
 		plugFacebook fb = connect.AddComponent<plugFacebook>();
 		fb.system_msg = locale(ui.label(connect, "Label"), "facebook_locale", 0);
@@ -126,16 +126,15 @@ public static class mainPages
 	}
 
 	// A friend's row: the receive toggle (the player's own row) and the send button (friends) wait
-	// hidden until objFacebookRanking opens them; objPage2Event's gift send shows Disabled.
+	// hidden until objFacebookRanking opens them.
 	static GameObject friendRow()
 	{
-		GameObject row = rankRow("ItemFacebookRanking", typeof(objFacebookRanking), typeof(objRewardRequest), typeof(objPage2Event));
+		GameObject row = rankRow("ItemFacebookRanking", typeof(objFacebookRanking), typeof(objRewardRequest));
 		ui.add(row, "Profile", typeof(UITexture), typeof(objLoadProfile));
 		ui.sprite(ui.hidden(ui.button(row, "btnReceived", row.GetComponent<objFacebookRanking>(), "checkReceived").gameObject), "Background", "ranking_icon_push_on");
 		GameObject send = ui.hidden(ui.button(row, "btnSend", row.GetComponent<objRewardRequest>(), "sendPresent").gameObject);
 		ui.sprite(send, "Background", "ranking_icon_send_actionpoint");
 		ui.hidden(ui.label(send, "Label").gameObject);
-		ui.hidden(ui.sprite(send, "Disabled", "ranking_icon_send_disabled").gameObject);
 		return row;
 	}
 

@@ -20,7 +20,7 @@ public static class playPrefabs
 		engineHost.prefab("Creatures/Comet/Comet", comet);
 		foreach(int n in new int[]{ 1, 2, 3 })
 			engineHost.prefab("Missiles/Missile_" + n, () => missile(n));
-		foreach(int n in new int[]{ 1, 2, 3, 4, 5 })
+		foreach(int n in new int[]{ 1, 2, 3, 4, 5, 11 })
 			engineHost.prefab("Items/ItemD_" + n, () => dropItem(n));
 		foreach(int n in new int[]{ 67, 68, 69, 79, 80 })
 			engineHost.prefab("Items/ItemU_" + n, () => useItem(n));

@@ -83,9 +83,9 @@ public static class playScenes
 		ui.onFinished(fade, ui.add<overGold>(over, "Info/Gold"), "checkStart");
 		ui.onFinished(fade, ui.add<overStage>(over, "Info/Stage"), "checkStart");
 		foreach(string n in new string[]{ "Time", "Score", "Gold", "Stage" }) ui.label(over, "Info/" + n + "/GainValue", "0");
-		ui.add(over, "World/Grid", typeof(UIGrid));
+		ui.add(over, "World/Grid", typeof(UIGrid), typeof(objGrid));
 		ui.add(over, "World", typeof(overRanking));
-		ui.add(over, "Friends/Grid", typeof(UIGrid));
+		ui.add(over, "Friends/Grid", typeof(UIGrid), typeof(objGrid));
 		ui.add(over, "Friends", typeof(objGameover));
 		foreach(int n in new int[]{ dataSystem.useItemIdx_1, dataSystem.useItemIdx_2, dataSystem.useItemIdx_3 })
 		{

@@ -44,7 +44,7 @@ public static class startScenes
 		ui.sprite(join, "Wrap", "box_join");
 		foreach(string path in new string[]{ "Wrap/Title", "Wrap/grpInput/grpNickname/Summary", "Wrap/grpInput/grpCountry/Summary", "Wrap/grpInput/grpNickname/Nickname/Label" })
 			ui.label(join, path);
-		ui.add(join, "Wrap/grpInput/grpCountry/Country (Clipped View)/Grid", typeof(UIGrid));
+		ui.add(join, "Wrap/grpInput/grpCountry/Country (Clipped View)/Grid", typeof(UIGrid), typeof(objGrid));
 		ui.label(ui.button(join, "Wrap/grpButton/btnOkay", game, "runStep_1").gameObject, "Label");
 		ui.label(ui.button(join, "Wrap/grpButton/btnCancel", box, "OnClose").gameObject, "Label");
 		join.SetActive(false);
@@ -54,13 +54,16 @@ public static class startScenes
 	static GameObject wrapBox()
 	{
 		GameObject box = ui.add(null, "WrapBox", typeof(UIPanel));
-		ui.sprite(box, "Wrap", "box_wrap");
+		plugWrapBox wrap = box.AddComponent<plugWrapBox>();
+		// Wrap scales in from where plugWrapBox.Awake leaves it; Cancel and the X close the box.
+		TweenScale scale = ui.sprite(box, "Wrap", "box_wrap").gameObject.AddComponent<TweenScale>();
+		scale.from = new Vector3(0, 0, 1);
+		scale.duration = 0.2f;
 		ui.label(box, "Wrap/Title");
 		ui.label(box, "Wrap/Summary");
-		foreach(string b in new string[]{ "btnOkay", "btnCancel" })
-			ui.label(ui.button(box, "Wrap/" + b, null, null).gameObject, "Label");
-		ui.sprite(ui.button(box, "Wrap/btnClose", null, null).gameObject, "Background", "btn_close");
-		box.AddComponent<plugWrapBox>();
+		ui.label(ui.button(box, "Wrap/btnOkay", null, null).gameObject, "Label");
+		ui.label(ui.button(box, "Wrap/btnCancel", wrap, "onClose").gameObject, "Label");
+		ui.sprite(ui.button(box, "Wrap/btnClose", wrap, "onClose").gameObject, "Background", "btn_close");
 		return box;
 	}
 }

@@ -165,8 +165,8 @@ public class dataAction : MonoBehaviour {
 		if(inStatus) {
 			inStatus = false;
 			
-			// Buffs switched on without a timer get a far-off expiry every tick, keeping them from
-			// being dropped.
+			// Buffs switched on without a timer (abilities, levelled items) get a far-off expiry,
+			// keeping them from being dropped.
 			checkTimerException();
 			
 			if(dataTimer.Count > 0) {
@@ -242,6 +242,10 @@ public class dataAction : MonoBehaviour {
 	
 	// clearTimer
 	public static void clearTimer() {
+		// Each timed effect ends with its timer.
+		foreach (int key in dataTimer.Keys) {
+			destroyAction(key);
+		}
 		dataTimer.Clear();
 	}
 	

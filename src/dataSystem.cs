@@ -403,6 +403,7 @@ public class dataSystem : MonoBehaviour
 		resetAcquiredCombo();
 		resetAcquiredExperience();
 		resetShieldCount();
+		setBufShield(false);
 		resetAcquiredStage();
 
 		dataAction.clearTimer();

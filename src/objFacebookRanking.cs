@@ -15,8 +15,8 @@ public class objFacebookRanking : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Passes the codes on to objRewardRequest and objPage2Event when this row has them, so the
-	/// present and gift requests know their target.
+	/// Passes the codes on to objRewardRequest when this row has one, so the present request knows
+	/// its target.
 	/// </summary>
 	public void setInfo(string _USRCODE, string _FBCODE) {
 		
@@ -26,9 +26,6 @@ public class objFacebookRanking : MonoBehaviour {
 		if(GetComponent<objRewardRequest>() != null) {
 			GetComponent<objRewardRequest>().setUSRCode(USRCODE);
 			GetComponent<objRewardRequest>().setFBCode(FBID);
-		}
-		if(GetComponent<objPage2Event>() != null) {
-			GetComponent<objPage2Event>().setCode(USRCODE, FBID);
 		}
 	}
 	

@@ -66,6 +66,7 @@ public class plugFacebook : MonoBehaviour {
 	}
 	
 	IEnumerator OnFacebookInfo () {
+		FBUser.Clear();
 		system_msg.text = dataUtil.loadLocale("system_locale","EN",2);
 		yield return new WaitForEndOfFrame();
 		FB.API("me?fields=id,email,name,first_name,last_name,gender,locale,picture", Facebook.HttpMethod.GET, callbackFacebookInfo);
@@ -193,6 +194,12 @@ public class plugFacebook : MonoBehaviour {
 		if (www.error != null || www.text == string.Empty) {
 			btnEnabled(true);
 			system_msg.text = dataUtil.loadLocale("system_locale","EN",3);
+			yield break;
+		}
+		
+		// no player loaded yet: the game start identifies the social player and comes back here
+		if (dataSystem.getUserStats("USRCODE") == string.Empty) {
+			GetComponent<checkAccess>().onGameStart();
 			yield break;
 		}
 		

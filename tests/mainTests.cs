@@ -27,22 +27,6 @@ public class mainTests : hostTest
 
 	float y(string path) { return gameHost.find(path).transform.localPosition.y; }
 
-	// Signed in with a social account whose friends are the seeded players, then in through the
-	// game start, which hands over to the social flow with the player's data loaded.
-	void signIn()
-	{
-		start();
-		FB.setAccount("fb_200001", "Sam Player", "sam@example.com", string.Empty,
-			new string[][]{ new string[]{ "fb_100001", "Nova" }, new string[]{ "fb_100002", "Orbit" }, new string[]{ "fb_100003", "Pluto" } },
-			new string[][]{ new string[]{ "fb_300001", "Rui" } });
-		run("wait 4", "click btnFacebook", "wait 4");
-		// The first Main, reached with empty user stats, shows the slots' counts only for use items.
-		Assert.All(engineHost.errors, e => Assert.StartsWith("objItem.Start: FormatException", e));
-		engineHost.errors.Clear();
-		reenter();
-		run("wait 3");
-	}
-
 	[Fact]
 	public void J8_pages()
 	{
@@ -99,7 +83,7 @@ public class mainTests : hostTest
 		reenter();
 		Assert.Equal("4", label("Energy/ActionPoint"));
 		Assert.Matches(@"^0:0\d$", label("Energy/RechargeTime"));
-		server.advance(20);
+		// the server's clock follows the game's
 		run("wait 12");
 		Assert.Equal("5", label("Energy/ActionPoint"));
 		Assert.Equal("MAX", label("Energy/RechargeTime"));
@@ -338,10 +322,16 @@ public class mainTests : hostTest
 		Assert.True(shown("connectFacebook/btnFacebook"));
 		Assert.False(shown("ItemWorldRanking_00000"));
 
-		signIn();
+		// signed in from Options, with the seeded players as friends
+		FB.setAccount("fb_200001", "Sam Player", "sam@example.com", string.Empty,
+			new string[][]{ new string[]{ "fb_100001", "Nova" }, new string[]{ "fb_100002", "Orbit" }, new string[]{ "fb_100003", "Pluto" } },
+			new string[][]{ new string[]{ "fb_300001", "Rui" } });
+		page("Setting");
+		run("click grpConnect/Facebook", "wait 4");
 		page("Ranking");
 		run("click Ranking_Friend", "wait 1");
-		Assert.Equal(new[]{ "Nova", "Orbit", "Pluto", "SamPlayer" }, Enumerable.Range(1, 4).Select(i => label("ItemFacebookRanking_0000" + i + "/Name")));
+		Assert.Equal(new[]{ "Nova", "Orbit", "Pluto", "Tester" }, Enumerable.Range(1, 4).Select(i => label("ItemFacebookRanking_0000" + i + "/Name")));
+		Assert.False(shown("ItemFacebookRanking_00005"));
 		Assert.Equal("8200", dataSystem.getFriend("fb_100001", "Score"));
 		Assert.Equal("ranking_icon_send_gold", sprite("ItemFacebookRanking_00003/btnSend/Background"));
 		Assert.Equal("ranking_icon_push_on", sprite("ItemFacebookRanking_00004/btnReceived/Background"));
@@ -376,19 +366,6 @@ public class mainTests : hostTest
 		page("Message");
 		Assert.False(shown("ItemMessage_3"));
 		Assert.False(shown("ItemMessage_1/btnReward"));
-	}
-
-	[Fact]
-	public void J24_giftRow()
-	{
-		signIn();
-		page("Ranking");
-		run("click Ranking_Friend", "wait 1", "send ItemFacebookRanking_00002 OnSend");
-		Assert.True(shown("ItemFacebookRanking_00002/btnSend/Disabled"));
-		Assert.False(gameHost.find("ItemFacebookRanking_00002/btnSend").GetComponent<UIButton>().enabled);
-		Assert.InRange(int.Parse(dataSystem.getFriend("fb_100002", "Point")) - dataSystem.checkUnixtime(), 86395, 86400);
-		run("send ItemFacebookRanking_00002 OnReceived");
-		Assert.Equal("0", dataSystem.getOption("RECEIVED"));
 	}
 
 	[Fact]

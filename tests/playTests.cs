@@ -314,29 +314,35 @@ public class playTests : hostTest, System.IDisposable
 	[Fact]
 	public void J41_shield()
 	{
-		enter(79, 68);
+		seed = 1;
+		enter(79, 69);
 		UISprite shield = find("Character/Shield").GetComponent<UISprite>();
 		Assert.Equal(1, dataSystem.getShieldCount());
 		Assert.True(shield.enabled);
 		Assert.Equal(new Color32(255, 45, 45, 255), shield.color);
-		// no item of the server's table carries the barrier (action 10): the magnet is given it here
-		dataSystem.getItemRefStats(68)["AppIdx1"] = "10";
-		run("press UseItem2 0.1");
+		// the bombed meteors drop a barrier
+		run("press UseItem3 0.1", "wait 3", "hit ItemD_11 GamePanel/Character", "wait 0.3");
 		Assert.Equal(2, dataSystem.getShieldCount());
 		Assert.Equal(new Color32(255, 255, 0, 255), shield.color);
 
-		run("hit Meteor_1_1_2 GamePanel/Character", "hit Meteor_1_1_2 Shield");
+		int score = dataSystem.getAcquiredScore();
+		run("hit Meteor_1_1_3 GamePanel/Character", "hit Meteor_1_1_3 Shield");
 		Assert.True(dataSystem.gameStatus);
-		Assert.True(dataSystem.getAcquiredScore() > 0);
+		Assert.True(dataSystem.getAcquiredScore() > score);
 		run("wait 1.6");
 		Assert.Equal(1, dataSystem.getShieldCount());
 		Assert.Equal(new Color32(255, 45, 45, 255), shield.color);
+
+		// the barrier lasts for its round only
+		run("press Pause 0.1", "click btnMain", "wait 1.1", "click btnPlay", "wait 1.1");
+		Assert.Equal("Play", scene());
+		Assert.False(dataSystem.getShield());
 	}
 
 	[Fact]
 	public void J42_buffs()
 	{
-		enter(68);
+		enter(68, 68);
 		run("press UseItem2 0.1", "wait 0.1");
 		Assert.True(dataSystem.getMagnet());
 		Assert.True(shown("Board/Buff/Buff_11"));
@@ -345,6 +351,11 @@ public class playTests : hostTest, System.IDisposable
 		Assert.NotNull(find("Buff_11").GetComponent<TweenAlpha>());
 		run("wait 4");
 		Assert.False(shown("Buff_11"));
+		Assert.False(dataSystem.getMagnet());
+
+		// a buff still on at death ends with its round
+		run("press UseItem2 0.1", "hit Meteor_1_1_2 GamePanel/Character", "wait 4", "click btnAgain", "wait 1.1");
+		Assert.Equal("Play", scene());
 		Assert.False(dataSystem.getMagnet());
 	}
 

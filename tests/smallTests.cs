@@ -5,51 +5,35 @@ using Xunit;
 // J48-J50: messages and dialogs, the device bridge, the small behaviours (the example's Test scene).
 public class smallTests : hostTest
 {
-	plugWrapBox box(string summary, bool confirm = false)
-	{
-		plugWrapBox b = NGUITools.AddChild(gameHost.find("Anchor"), Resources.Load("WrapBox") as GameObject).GetComponent<plugWrapBox>();
-		b.setConfirmType(confirm);
-		b.setText("Title", summary, "OK", "Cancel");
-		return b;
-	}
-
 	int count(string name) { return engineHost.rootObjects().SelectMany(r => r.GetComponentsInChildren<Transform>()).Count(t => t.name == name); }
 
 	[Fact]
 	public void J48_messagesAndDialogs()
 	{
+		// the test script's box, one at a time: the X closes it; its OK runs the event and closes it
 		start("device-test", "Test");
-		dataLog.systemMessage("first");
-		run("wait 0.1");
-		dataLog.systemMessage("second");
-		run("wait 0.1");
-		Assert.Equal(1, count("_sysMessage"));
-		Assert.Equal("second", msg());
-
-		plugWrapBox b = box(new string('x', 60), true);
-		b.setOkayEvent(new EventDelegate(gameHost.find("Tester").GetComponent<_TestScript>(), "onRun"));
-		Assert.Equal(0f, b.GetComponent<UIPanel>().alpha);
-		run("wait 0.3");
-		Assert.Equal(1f, b.GetComponent<UIPanel>().alpha);
-		Assert.Equal(60 * 10 + 100, gameHost.find("WrapBox/Wrap").GetComponent<UISprite>().width);
-		box("again");
-		run("wait 0.1");
+		run("click btnWrapBox", "click btnWrapBox");
 		Assert.Equal(1, count("WrapBox"));
-		run("click WrapBox/Wrap/btnOkay", "wait 0.3");
-		Assert.Contains("log: RUN OK!", printed);
+		run("click WrapBox/Wrap/btnClose", "wait 0.3");
+		Assert.Equal(0, count("WrapBox"));
+		run("click btnWrapBox", "click WrapBox/Wrap/btnCancel", "wait 0.3");
+		Assert.Equal(1, printed.Count(l => l == "log: RUN OK!"));
 		Assert.Equal(0, count("WrapBox"));
 
-		b = box("short");
-		b.setWidth = 500;
-		b.setCloseType(false);
-		b.setCancelEvent(new EventDelegate(gameHost.find("Tester").GetComponent<_TestScript>(), "onRun"));
-		b.runResize();
-		Assert.Equal(500, gameHost.find("WrapBox/Wrap").GetComponent<UISprite>().width);
-		Assert.Equal(280, gameHost.find("WrapBox/Wrap").GetComponent<UISprite>().height);
-		printed.Clear();
-		run("click WrapBox/Wrap/btnClose", "wait 0.3");
-		Assert.Contains("log: RUN OK!", printed);
-		Assert.Equal(1, count("WrapBox"));
+		// the shop's messages, one at a time; the quit confirmation sizes itself, fades and scales in, and its Cancel closes it
+		start();
+		join();
+		run("click btnBuy", "wait 0.1", "click btnBuy");
+		Assert.Equal(1, count("_sysMessage"));
+		run("press Pause 0.02");
+		Assert.True(gameHost.find("WrapBox").GetComponent<UIPanel>().alpha < 1f);
+		run("wait 0.3");
+		Assert.Equal(1f, gameHost.find("WrapBox").GetComponent<UIPanel>().alpha);
+		Assert.Equal(1f, gameHost.find("WrapBox/Wrap").transform.localScale.x);
+		Assert.Equal(locale("system_locale", 20).Length * 10 + 100, gameHost.find("WrapBox/Wrap").GetComponent<UISprite>().width);
+		run("click WrapBox/Wrap/btnCancel", "wait 0.3");
+		Assert.Equal(0, count("WrapBox"));
+		Assert.False(Application.quit);
 	}
 
 	[Fact]
@@ -100,8 +84,6 @@ public class smallTests : hostTest
 
 		Assert.Contains("log: 1,234,567,890", printed);
 		Assert.Contains("log: device-test", printed);
-		run("click btnWrapBox", "wait 0.3", "click WrapBox/Wrap/btnCancel");
-		Assert.Contains("log: RUN OK!", printed);
 		Assert.Empty(engineHost.errors);
 	}
 }

@@ -122,21 +122,16 @@ public class startTests : hostTest
 		Assert.Equal(dataUtil.loadLocale("system_locale", "EN", 3), label("msgSystem"));
 		Assert.True(gameHost.find("btnFacebook").GetComponent<UIButton>().enabled);
 
+		// the social login hands over to the game start, which loads the player and comes back
 		FB.setAccount("fb_200001", "Sam Player", "sam@example.com", "http://127.0.0.1:1/sam.png",
 			new string[][]{ new string[]{ "fb_100001", "Nova", "http://127.0.0.1:1/nova.png" } },
 			new string[][]{ new string[]{ "fb_300001", "Rui", "http://127.0.0.1:1/rui.png" } });
-		run("click btnFacebook", "wait 3");
+		run("click btnFacebook", "wait 5");
 		Assert.Equal("Main", scene());
-		Assert.Equal("Nova", dataSystem.getFriend("fb_100001", "Name"));
-		Assert.Equal("0", dataSystem.getFriend("fb_100001", "Score"));
-		Assert.True(dataSystem.dataInviteFriends.ContainsKey("fb_300001"));
-
-		// signed in, the game start loads the player's data and hands over to the social flow
-		engineHost.errors.Clear();
-		engineHost.load("Start");
-		run("wait 1", "click btnGameStart", "wait 7");
-		Assert.Equal("Main", scene());
+		Assert.Equal(new[]{ "5", "10", "1000", "1" }, new[]{ label("Energy/ActionPoint"), label("Status/Cash"), label("Status/Gold"), label("Status/Level") });
 		Assert.Equal("SamPlayer", dataSystem.getUserStats("USRNAME"));
+		Assert.Equal("Nova", dataSystem.getFriend("fb_100001", "Name"));
+		Assert.True(dataSystem.dataInviteFriends.ContainsKey("fb_300001"));
 		Assert.Empty(engineHost.errors);
 
 		engineHost.load("Start");

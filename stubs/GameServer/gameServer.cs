@@ -40,7 +40,7 @@ namespace GameServer
 		static readonly string[] itemFields = { "Idx", "Type", "Group", "Level", "DropRate", "AppIdx1", "AppIdx2", "AppIdx3", "AppCount1", "AppCount2", "AppCount3", "AppValue1", "Cash", "Price", "Name", "Summary", "ItemName", "ItemSummary", "GainLevel" };
 		static readonly HashSet<string> userPaths = new HashSet<string> { "/user/get", "/user/data", "/ranking/world", "/ranking/facebook", "/game/ingame", "/game/outgame",
 			"/purchase/actionpoint/get", "/purchase/actionpoint/set", "/purchase/gold/set", "/purchase/crystal/set", "/purchase/item/set", "/purchase/gacha/set",
-			"/item/ability", "/message/get", "/message/drop", "/request/reward", "/request/send", "/request/present" };
+			"/item/ability", "/message/get", "/message/drop", "/request/reward", "/request/present" };
 		static readonly JsonSerializerOptions jsonOptions = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
 		JsonElement data;
@@ -50,7 +50,7 @@ namespace GameServer
 		Thread thread;
 		readonly object gate = new object();
 		readonly Random random = new Random();
-		long clockOffset;
+		double clockOffset;
 		int codeCount = 100000, messageCount = 0;
 		int maxPoint, recharge, expPerLevel, sendSeconds;
 
@@ -70,13 +70,13 @@ namespace GameServer
 			thread.Join(2000);
 		}
 
-		// Moves the server's clock forward (action points recharge on it), for tests.
-		public void advance(int seconds)
+		// Moves the server's clock forward (action points recharge on it), for the host and tests.
+		public void advance(double seconds)
 		{
 			lock (gate) clockOffset += seconds;
 		}
 
-		long now() { return DateTimeOffset.UtcNow.ToUnixTimeSeconds() + clockOffset; }
+		long now() { return DateTimeOffset.UtcNow.ToUnixTimeSeconds() + (long)clockOffset; }
 
 		void load()
 		{
@@ -230,8 +230,7 @@ namespace GameServer
 				case "/message/get": return new object[] { 1, me.messages.Select(m => messageRow(m, field(f, "LANG"))).ToArray() };
 				case "/message/drop": return me.messages.RemoveAll(m => m.code == field(f, "CODE")) > 0 ? new object[] { 1 } : fail("ERROR CODE");
 				case "/request/reward": return reward(me, field(f, "CODE"));
-				case "/request/send": return present(me, find(field(f, "TG")), "point");
-				case "/request/present": return present(me, find(field(f, "TUSRCODE")) ?? find(field(f, "FBCODE")), null);
+				case "/request/present": return present(me, find(field(f, "TUSRCODE")) ?? find(field(f, "FBCODE")));
 			}
 			return null;
 		}
@@ -400,7 +399,7 @@ namespace GameServer
 		object friendRanking(Player me, Dictionary<string, string> f)
 		{
 			HashSet<string> ids = new HashSet<string>(bracket(f, "TG").Values);
-			List<Player> list = players.Where(p => p == me || ids.Contains(p.id)).OrderByDescending(p => p.score).ThenBy(p => p.code).ToList();
+			List<Player> list = players.Where(p => p == me || ids.Contains(p.id) && me.friends.Contains(p.id)).OrderByDescending(p => p.score).ThenBy(p => p.code).ToList();
 			object[] rows = list.Select(p => (object)new object[] { p.code, p.id, p.name, p.level.ToString(), p.image, p.score.ToString(), canSend(me, p) ? "1" : "0" }).ToArray();
 			return new object[] { 1, new object[] { rows } };
 		}
@@ -539,13 +538,12 @@ namespace GameServer
 			return new object[] { 1, new object[] { me.cash, me.gold, me.ap } };
 		}
 
-		// A gift to another player, once a day: an action point, or gold to a player who has no score yet (kind null).
-		object present(Player me, Player to, string kind)
+		// A gift to another player, once a day: an action point, or gold to a player who has no score yet.
+		object present(Player me, Player to)
 		{
 			if (to == null || to == me) return fail("ERROR USER");
 			if (!canSend(me, to)) return fail("ERROR SEND");
-			kind = kind ?? (to.score > 0 ? "point" : "gold");
-			to.messages.Insert(0, newMessage(data.GetProperty("presents").GetProperty(kind), me.name));
+			to.messages.Insert(0, newMessage(data.GetProperty("presents").GetProperty(to.score > 0 ? "point" : "gold"), me.name));
 			me.sent[to.code] = now();
 			return new object[] { 1 };
 		}

@@ -23,14 +23,16 @@ public class UISprite : UIWidget
 
 public class UILabel : UIWidget
 {
-	public string text = string.Empty;
+	string mText = string.Empty;
+	// The toolkit keeps a null text as empty.
+	public string text { get { return mText; } set { mText = value ?? string.Empty; } }
 	public int fontSize = 20;
 	public override Vector2 localSize
 	{
 		get
 		{
 			int w = 0;
-			string[] lines = (text ?? string.Empty).Split('\n');
+			string[] lines = text.Split('\n');
 			foreach(string l in lines) w = Math.Max(w, l.Length);
 			return new Vector2(w * fontSize / 2, lines.Length * fontSize);
 		}
