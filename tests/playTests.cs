@@ -28,8 +28,7 @@ public class playTests : hostTest, System.IDisposable
 	{
 		buy(items);
 		if(seed >= 0) UnityEngine.Random.seed(seed);
-		engineHost.load("inGame");
-		run("wait 1.1", "click Continue", "wait 1.6");
+		run("click btnPlay", "wait 1.1", "click Continue", "wait 1.6");
 	}
 
 	// Where chance decides (themes, drops, comets), the round starts from this seed.
@@ -47,8 +46,7 @@ public class playTests : hostTest, System.IDisposable
 	public void J29_enterRound()
 	{
 		buy(67, 67, 69);
-		engineHost.load("inGame");
-		run("wait 0.1");
+		run("click btnPlay", "wait 0.1");
 		Assert.Equal(locale("system_locale", 12), label("Loading/Label"));
 		Assert.Equal(2, dataSystem.getGameInven(67));
 		Assert.Equal(0, dataSystem.getInven(67));
@@ -57,8 +55,7 @@ public class playTests : hostTest, System.IDisposable
 		Assert.Equal("Play", scene());
 
 		server.down.Add("/game/ingame");
-		engineHost.load("inGame");
-		run("wait 0.1");
+		run("click Continue", "press Pause 0.1", "click btnMain", "wait 1.1", "click btnPlay", "wait 0.1");
 		Assert.Equal(locale("system_locale", 0), msg());
 		run("wait 1.5");
 		Assert.Equal("Main", scene());
@@ -69,8 +66,7 @@ public class playTests : hostTest, System.IDisposable
 	{
 		buy(67, 68);
 		UnityEngine.Random.seed(2);
-		engineHost.load("inGame");
-		run("wait 1.1");
+		run("click btnPlay", "wait 1.1");
 		Assert.True(shown("GamePanel/Character"));
 		Assert.False(shown("PausePanel") || shown("GameoverPanel") || shown("ReconnectPanel"));
 		Assert.Equal(new float[]{ 0, 85 }, new float[]{ at("Items/ItemU_67").y, at("Items/ItemU_68").y }.OrderBy(y => y));
@@ -86,8 +82,7 @@ public class playTests : hostTest, System.IDisposable
 		Assert.False(shown("TutorialPanel"));
 		Assert.Equal(2, count("Meteor"));
 
-		engineHost.load("inGame");
-		run("wait 1.1");
+		run("press Pause 0.1", "click btnMain", "wait 1.1", "click btnPlay", "wait 1.1");
 		Assert.Equal("Play", scene());
 		Assert.False(shown("TutorialPanel"));
 		Assert.Equal(1f, Time.timeScale);
@@ -363,8 +358,7 @@ public class playTests : hostTest, System.IDisposable
 	public void J43_hud()
 	{
 		buy(67, 67);
-		engineHost.load("inGame");
-		run("wait 1.1");
+		run("click btnPlay", "wait 1.1");
 		Assert.Equal(new string[]{ "timer_numbers_2", "timer_numbers_0" }, new string[]{ sprite("Timer/Number_1"), sprite("Timer/Number_2") });
 		Assert.False(find("Timer/Number_3").GetComponent<UISprite>().enabled);
 		Assert.Equal("text_stage_number_1", sprite("grpTextStage(Clone)/Number_1"));

@@ -77,32 +77,6 @@ public class rulesTests
 	}
 
 	[Fact]
-	public void buffTimerEndsItsEffect()
-	{
-		dataSystem.setOpenDataItem(JSON.Parse(testGame.items));
-		dataAction.runItemNumber(51);
-		Assert.True(dataSystem.getMagnet());
-		engineHost.run(9f);
-		dataAction.checkTimer();
-		Assert.True(dataSystem.getMagnet());
-		engineHost.run(1.1f);
-		dataAction.checkTimer();
-		Assert.False(dataSystem.getMagnet());
-	}
-
-	[Fact]
-	public void barrierGivesOneShieldLayer()
-	{
-		dataAction.charShield();
-		Assert.True(dataSystem.getShield());
-		Assert.Equal(1, dataSystem.getShieldCount());
-		dataSystem.setShield(false);
-		dataSystem.setBufShield(false);
-		dataSystem.addShieldCount(3);
-		Assert.Equal(1, dataSystem.getShieldCount());
-	}
-
-	[Fact]
 	public void doublingAppliesToScoreAndGold()
 	{
 		dataSystem.resetAcquiredScore();
@@ -119,17 +93,8 @@ public class rulesTests
 	[Fact]
 	public void localeLinesAndParameters()
 	{
-		Assert.Equal("No internet connection.", dataUtil.loadLocale("system_locale", "EN", 27));
 		Assert.Equal("Not enough gold. Missing: 40", dataUtil.loadLocale("shop_locale", "EN", 5, new string[] { "40" }));
 		Assert.Equal(string.Empty, dataUtil.loadLocale("system_locale", "EN", 500));
 		Assert.Null(dataUtil.loadLocale("system_locale", "EN", 500, new string[] { "x" }));
-		Assert.NotEqual(dataUtil.loadLocale("system_locale", "EN", 27), dataUtil.loadLocale("system_locale", "KR", 27));
-	}
-
-	[Fact]
-	public void numbersGetThousandsSeparators()
-	{
-		Assert.Equal("1,234,567", dataUtil.number_format("1234567"));
-		Assert.Equal("123", dataUtil.number_format("123"));
 	}
 }

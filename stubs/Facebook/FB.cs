@@ -4,7 +4,7 @@ using SimpleJSON;
 
 namespace Facebook
 {
-	public enum HttpMethod { GET, POST, DELETE }
+	public enum HttpMethod { GET, POST }
 
 	public delegate void InitDelegate();
 	public delegate void HideUnityDelegate(bool isGameShown);

@@ -18,7 +18,6 @@ namespace GameServer
 		// Fault hooks for tests.
 		public string version;
 		public int notice;
-		public HashSet<string> refuse = new HashSet<string>();
 		public HashSet<string> down = new HashSet<string>();
 
 		class Message { public string code; public long time; public Dictionary<string, string> msg; public int type, value, status; }
@@ -147,7 +146,6 @@ namespace GameServer
 			lock (gate)
 			{
 				if (down.Contains(path)) { status = 500; body = "server error"; }
-				else if (refuse.Contains(path)) body = json(new object[] { 0, "ERROR REFUSED" });
 				else
 				{
 					object reply = route(path, form);

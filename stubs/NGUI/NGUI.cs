@@ -60,7 +60,7 @@ public class UIRoot : MonoBehaviour
 public class UIGrid : MonoBehaviour
 {
 	public bool repositionNow;
-	public float cellWidth = 200f, cellHeight = 200f;
+	public float cellHeight = 200f;
 	void Update()
 	{
 		if(!repositionNow) return;
@@ -171,12 +171,11 @@ public static class NGUITools
 
 public abstract class UITweener : MonoBehaviour
 {
-	public enum Style { Once, Loop, PingPong }
+	public enum Style { Once, Loop }
 	public static UITweener current;
 
 	public Style style = Style.Once;
 	public float duration = 1f, delay;
-	public bool ignoreTimeScale = true;
 	public AnimationCurve animationCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
@@ -192,12 +191,11 @@ public abstract class UITweener : MonoBehaviour
 
 	void Update()
 	{
-		float dt = ignoreTimeScale ? engineHost.step : Time.deltaTime;
+		float dt = engineHost.step;
 		if(!begun) { begun = true; wait = delay; }
 		if(wait > 0f) { wait -= dt; return; }
 		factor += (duration > 0f ? dt / duration : 1f) * (forward ? 1f : -1f);
 		if(style == Style.Loop && factor > 1f) factor -= 1f;
-		if(style == Style.PingPong && (factor > 1f || factor < 0f)) { factor = factor > 1f ? 2f - factor : -factor; forward = !forward; }
 		bool end = style == Style.Once && (factor >= 1f || factor <= 0f);
 		if(end) factor = Mathf.Clamp01(factor);
 		sample();

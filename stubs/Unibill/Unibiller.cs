@@ -7,17 +7,8 @@ public enum UnibillState { SUCCESS, CRITICAL_ERROR }
 public class PurchasableItem
 {
 	public string Id { get; private set; }
-	public string name { get; private set; }
-	public string description { get; private set; }
-	public string localizedPriceString { get; private set; }
 
-	public PurchasableItem(string id, string name, string description, string localizedPriceString)
-	{
-		Id = id;
-		this.name = name;
-		this.description = description;
-		this.localizedPriceString = localizedPriceString;
-	}
+	public PurchasableItem(string id) { Id = id; }
 }
 
 public class PurchaseEvent
@@ -51,7 +42,7 @@ public static class Unibiller
 		if (list != null) {
 			foreach (KeyValuePair<string, JSONNode> p in list) {
 				string id = p.Value["@id"].Value != "" ? p.Value["@id"].Value : p.Key;
-				items.Add(new PurchasableItem(id, p.Value["name"], p.Value["description"], p.Value["localizedPrice"]));
+				items.Add(new PurchasableItem(id));
 			}
 		}
 		AllPurchasableItems = items.ToArray();

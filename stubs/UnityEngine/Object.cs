@@ -166,7 +166,6 @@ namespace UnityEngine
 			}
 		}
 		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int i) { return children[i]; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 		public Transform Find(string path)
@@ -261,7 +260,6 @@ namespace UnityEngine
 		public void StopCoroutine(string n) { foreach(Coroutine c in routines.ToArray()) if(c.method == n) c.done = true; routines.RemoveAll(c => c.done); }
 		public void StopAllCoroutines() { foreach(Coroutine c in routines) c.done = true; routines.Clear(); }
 
-		public void Invoke(string n, float t) { StartCoroutine(repeat(n, t, -1f)).method = "(invoke)"; }
 		public void InvokeRepeating(string n, float t, float r) { StartCoroutine(repeat(n, t, r)).method = "(invoke)"; }
 		public void CancelInvoke() { foreach(Coroutine c in routines.ToArray()) if(c.method == "(invoke)") c.done = true; routines.RemoveAll(c => c.done); }
 		IEnumerator repeat(string n, float t, float r)
@@ -270,7 +268,6 @@ namespace UnityEngine
 			while(true)
 			{
 				invoke(n, null);
-				if(r < 0) yield break;
 				yield return new WaitForSeconds(r);
 			}
 		}

@@ -22,17 +22,14 @@ namespace UnityEngine
 	{
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3(float x, float y) : this(x, y, 0) {}
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
 		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
 		public static Vector3 operator *(Vector3 a, float f) { return new Vector3(a.x * f, a.y * f, a.z * f); }
 		public static Vector3 operator *(float f, Vector3 a) { return a * f; }
-		public static Vector3 operator /(Vector3 a, float f) { return new Vector3(a.x / f, a.y / f, a.z / f); }
 		public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).magnitude < 1e-5f; }
 		public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
 		public override bool Equals(object o) { return o is Vector3 && this == (Vector3)o; }
@@ -119,7 +116,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float time, deltaTime, timeScale = 1f;
-		public static int frameCount;
 	}
 
 	public static class Input
@@ -133,7 +129,7 @@ namespace UnityEngine
 		internal static void reset() { buttons.Clear(); axes.Clear(); }
 	}
 
-	public enum RuntimePlatform { WindowsEditor, LinuxPlayer, Android, IPhonePlayer }
+	public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer }
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 	public enum DeviceType { Unknown, Handheld, Console, Desktop }
 
@@ -176,7 +172,6 @@ namespace UnityEngine
 	public class Texture : Object {}
 	public class Texture2D : Texture
 	{
-		public byte[] data;
 		public Texture2D(int w, int h) {}
 	}
 
@@ -205,7 +200,6 @@ namespace UnityEngine
 	{
 		internal List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
 		public void AddField(string n, string v) { fields.Add(new KeyValuePair<string, string>(n, v)); }
-		public void AddField(string n, int v) { AddField(n, v.ToString()); }
 	}
 
 	public class WWW
@@ -231,7 +225,7 @@ namespace UnityEngine
 
 		public Texture2D texture
 		{
-			get { Texture2D t = new Texture2D(2, 2); t.name = url; t.data = bytes; return t; }
+			get { Texture2D t = new Texture2D(2, 2); t.name = url; return t; }
 		}
 	}
 
@@ -256,16 +250,8 @@ namespace UnityEngine
 	{
 		public Vector3 center, size = Vector3.one;
 	}
-	public class SphereCollider : Collider
-	{
-		public Vector3 center;
-		public float radius = 0.5f;
-	}
-	public class CharacterController : Collider
-	{
-		public Vector3 center;
-		public float radius = 0.5f, height = 2f;
-	}
+	public class SphereCollider : Collider {}
+	public class CharacterController : Collider {}
 
 	public class Rigidbody : Component
 	{
@@ -277,7 +263,6 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Vector3 point;
 	}
 
 	public class AudioSource : Behaviour
@@ -285,20 +270,16 @@ namespace UnityEngine
 		public float volume = 1f;
 		public bool mute, loop;
 		public void Play() {}
-		public void Stop() {}
 	}
 
-	// The device bridge: every call is recorded and printed; the host answers with SendMessage.
+	// The device bridge: every call is printed; the host answers with SendMessage.
 	public class AndroidJavaObject
 	{
-		public static List<string> calls = new List<string>();
 		public string className;
 		public AndroidJavaObject(string n) { className = n; }
 		public void Call(string method, params object[] args)
 		{
-			string s = className + "." + method + "(" + string.Join(", ", args) + ")";
-			calls.Add(s);
-			engineHost.output("device: " + s);
+			engineHost.output("device: " + className + "." + method + "(" + string.Join(", ", args) + ")");
 		}
 		public T GetStatic<T>(string field) where T : class
 		{

@@ -32,7 +32,7 @@ namespace UnityEngine
 			roots.Clear(); routines.Clear(); doomed.Clear(); timed.Clear();
 			assets.Clear(); errors.Clear();
 			pendingLevel = null;
-			Time.time = 0; Time.deltaTime = 0; Time.timeScale = 1f; Time.frameCount = 0;
+			Time.time = 0; Time.deltaTime = 0; Time.timeScale = 1f;
 			Input.reset();
 			Application.reset();
 		}
@@ -75,7 +75,6 @@ namespace UnityEngine
 		{
 			Time.deltaTime = step * Time.timeScale;
 			Time.time += Time.deltaTime;
-			Time.frameCount++;
 			List<MonoBehaviour> list = behaviours();
 			foreach(MonoBehaviour m in list)
 				if(live(m) && !m.started)
@@ -326,7 +325,7 @@ namespace UnityEngine
 				foreach(FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly) continue;
-					if(!f.IsPublic && t.Assembly != stubs && f.GetCustomAttribute<SerializeField>() == null) continue;
+					if(!f.IsPublic && t.Assembly != stubs) continue;
 					f.SetValue(to, remap(f.GetValue(from), map));
 				}
 		}
@@ -350,6 +349,4 @@ namespace UnityEngine
 			return v;
 		}
 	}
-
-	public class SerializeField : Attribute {}
 }
