@@ -122,6 +122,8 @@ public class checkAccess : MonoBehaviour {
 			
 			if (www.error != null || www.text == string.Empty) {
 				objMsgbox.text = dataUtil.loadLocale("system_locale", dataSystem.getOption("LANG"), 0);
+				objGameStart.SetActive(true);
+				inStatus = true;
 				yield break;
 			}
 			
@@ -166,6 +168,7 @@ public class checkAccess : MonoBehaviour {
 			
 			if (www.error != null || www.text == string.Empty) {
 				objMsgbox.text = dataUtil.loadLocale("system_locale", dataSystem.getOption("LANG"), 0);
+				inStatus = true;
 				yield break;
 			}
 			
@@ -201,6 +204,8 @@ public class checkAccess : MonoBehaviour {
 			
 			if (www.error != null || www.text == string.Empty) {
 				objMsgbox.text = dataUtil.loadLocale("system_locale", dataSystem.getOption("LANG"), 0);
+				objGameStart.SetActive(true);
+				inStatus = true;
 				yield break;
 			}
 			
@@ -230,6 +235,7 @@ public class checkAccess : MonoBehaviour {
 			if (www.error != null || www.text == string.Empty) {
 				objMsgbox.text = dataUtil.loadLocale("system_locale", dataSystem.getOption("LANG"), 0);
 				inStatus = true;
+				objGameStart.SetActive(true);
 				yield break;
 			}
 			
@@ -252,6 +258,7 @@ public class checkAccess : MonoBehaviour {
 			if (www.error != null || www.text == string.Empty) {
 				objMsgbox.text = dataUtil.loadLocale("system_locale", dataSystem.getOption("LANG"), 0);
 				inStatus = true;
+				objGameStart.SetActive(true);
 				yield break;
 			}
 			data = JSONNode.Parse(www.text);
@@ -276,6 +283,7 @@ public class checkAccess : MonoBehaviour {
 			if (www.error != null || www.text == string.Empty) {
 				dataLog.systemMessage(dataUtil.loadLocale("system_locale", dataSystem.getOption("LANG"), 0));
 				inStatus = true;
+				objGameStart.SetActive(true);
 				yield break;
 			}
 			dataSystem.dataRankingWorld = JSONNode.Parse(www.text);

@@ -130,6 +130,7 @@ public class creatureControl : MonoBehaviour {
 		// Missiles are cleared only when no meteors remain.
 		if(GameObject.FindGameObjectsWithTag("Meteor").Length <= 0) dropResource("Missile");
 		inComet = 0;
+		StopCoroutine("checkComet");
 		arrComet.Clear();
 		dropResource("Comet");
     }

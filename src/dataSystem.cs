@@ -682,9 +682,9 @@ public class dataSystem : MonoBehaviour
 
 	public static ArrayList loadStage()
 	{
-		// When nowStage is not below the stage count it wraps to nowStage - count - 1; with 10
-		// stages, stage 12 becomes 1. The result must be a key of dataStageStats.
-		nowStage = dataStageStats.Count > nowStage ? nowStage : nowStage-dataStageStats.Count-1;
+		// Stages are keyed from 1; past the stage count nowStage wraps to nowStage - count; with 10
+		// stages, stage 11 becomes 1. The result must be a key of dataStageStats.
+		nowStage = dataStageStats.Count >= nowStage ? nowStage : nowStage-dataStageStats.Count;
 		return dataStageStats[nowStage] as ArrayList;
 	}
 
@@ -1202,6 +1202,7 @@ public class dataSystem : MonoBehaviour
 	{
 		Hashtable temp = getFriend(n);
 		temp[m] = v;
+		dataFriends[n] = temp;
 	}
 
 	public static bool getStatus()
@@ -1238,6 +1239,6 @@ public class dataSystem : MonoBehaviour
 
 	public static int checkUnixtime()
 	{
-		return (int)Math.Floor ((DateTime.Now - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalSeconds);
+		return (int)Math.Floor ((DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalSeconds);
 	}
 }

@@ -28,7 +28,7 @@ public class dataUtil : MonoBehaviour
         if (strTemp != string.Empty)
         {
             string strRetunEndd = string.Empty;
-            string[] myStrArr = strTemp.Split("###"[0]);
+            string[] myStrArr = strTemp.Split(new string[] { "###" }, System.StringSplitOptions.None);
             for (int i = 0; i < myStrArr.Length; ++i)
             {
                 // Each fragment is followed by the param of the same index; fragments beyond

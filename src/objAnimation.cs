@@ -55,16 +55,19 @@ public class objAnimation:MonoBehaviour
 			}
 			this.useSpeed = this.aniSpeed;
 		}
-		// Changing the motion restarts the timer and plays the new row from frame 0.
+		// Changing the motion restarts the timer (unless stopped) and plays the new row from frame 0.
 		if (this.aniMotion != this.useMotion)
 		{
 			base.CancelInvoke();
 			this.curFrame = 0f;
-			base.InvokeRepeating("PlayAnimation", this.aniSpeed, this.aniSpeed);
+			if (this.aniSpeed != 0f)
+			{
+				base.InvokeRepeating("PlayAnimation", this.aniSpeed, this.aniSpeed);
+			}
 			this.useMotion = this.aniMotion;
 		}
-		// The row offset moves 0.1 per motion, whatever numberOfMotion is; motion 3 gives y = 0.3.
-		base.renderer.material.mainTextureOffset = new Vector2(base.renderer.material.mainTextureOffset.x, this.useMotion * 0.1f);
+		// The row offset moves one row height per motion; with 10 motions, motion 3 gives y = 0.3.
+		base.renderer.material.mainTextureOffset = new Vector2(base.renderer.material.mainTextureOffset.x, this.useMotion * this.sizeMotion);
 	}
 	
 	private void	PlayAnimation()

@@ -29,9 +29,9 @@ public class objBuff : MonoBehaviour {
 		}
 		
 		inCount = 0;
-		foreach (Transform tmpObj in gameObject.GetComponentsInChildren<Transform>()) {
+		foreach (Transform tmpObj in transform) {
 			if (gameObject != tmpObj.transform.gameObject) {
-				tmpObj.transform.localPosition = new Vector3(buffMargin*inCount, tmpObj.transform.position.y, tmpObj.transform.position.z);
+				tmpObj.transform.localPosition = new Vector3(buffMargin*inCount, tmpObj.transform.localPosition.y, tmpObj.transform.localPosition.z);
 				inCount++;
 			}
 		}

@@ -27,6 +27,7 @@ public class objBuffItem : MonoBehaviour {
 			} else {
 				inStatus = true;
 				Destroy(gameObject.GetComponent<TweenAlpha>());
+				GetComponent<UIWidget>().alpha = 1f;
 			}
 		} else {
 			Destroy(this.gameObject);

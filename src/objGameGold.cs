@@ -18,6 +18,7 @@ public class objGameGold : MonoBehaviour {
                 GetComponent<UILabel>().text = this.intNum.ToString();
             } else if (this.intNum > dataSystem.getAcquiredGold()) {
                 this.intNum = dataSystem.getAcquiredGold();
+                GetComponent<UILabel>().text = this.intNum.ToString();
             }
         }
     }

@@ -17,6 +17,7 @@ public class objGameScore : MonoBehaviour {
 				GetComponent<UILabel>().text = this.intNum.ToString();
 			} else if (this.intNum > dataSystem.getAcquiredScore()) {
 				this.intNum = dataSystem.getAcquiredScore();
+				GetComponent<UILabel>().text = this.intNum.ToString();
 			}
 		}
 	}

@@ -346,10 +346,10 @@ public class objMeteor : MonoBehaviour
         TweenAlpha tt = gameObject.AddComponent<TweenAlpha>();
         tt.from = 0f;
         tt.to = 1f;
-        // Alpha goes 1 to 0 and back to 1 over 1.2 s; the move at 0.5 s happens at the lowest
+        // Alpha goes 1 to 0 and back to 1 over 1 s; the move at 0.5 s happens at the lowest
         // alpha.
         tt.animationCurve = new AnimationCurve(new Keyframe(0.0f, 1.0f), new Keyframe(0.5f, 0.0f), new Keyframe(1.0f, 1.0f));
-        tt.duration = 1.2f;
+        tt.duration = 1.0f;
         tt.Play();
 
         yield return new WaitForSeconds(0.5f);

@@ -31,6 +31,7 @@ public class plugFacebook : MonoBehaviour {
 	}
 	void initTrueCallback() {
 		if (FB.UserId != string.Empty && inAuto) {
+			btnEnabled(false);
 			StartCoroutine("OnFacebookInfo");
 		}
 	}

@@ -341,6 +341,10 @@ public class playTests : hostTest, System.IDisposable
 		run("press UseItem2 0.1", "wait 0.1");
 		Assert.True(dataSystem.getMagnet());
 		Assert.True(shown("Board/Buff/Buff_11"));
+		// icons sit in a row of the holder, wherever it is
+		find("Board/Buff").transform.localPosition = new Vector3(0, 300, 0);
+		run("wait 0.1");
+		Assert.Equal(Vector3.zero, at("Buff_11"));
 		Assert.Null(find("Buff_11").GetComponent<TweenAlpha>());
 		run("wait 6");
 		Assert.NotNull(find("Buff_11").GetComponent<TweenAlpha>());

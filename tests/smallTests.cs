@@ -59,7 +59,7 @@ public class smallTests : hostTest
 		Assert.Equal(0f, sheet.mainTextureOffset.x);
 		ani.aniMotion = 1;
 		run("wait 0.35");
-		Assert.Equal(0.1f, sheet.mainTextureOffset.y, 3);
+		Assert.Equal(0.5f, sheet.mainTextureOffset.y, 3);
 		Assert.Equal(0.5f, sheet.mainTextureOffset.x, 3);
 		ani.aniRewind = true;
 		run("wait 0.15");

@@ -74,6 +74,11 @@ public class startTests : hostTest
 		server.down.Add("/user/get");
 		run("click btnGameStart", "wait 2");
 		Assert.Equal(locale("system_locale", 0), label("msgSystem"));
+
+		// the start button is back for another try
+		server.down.Clear();
+		run("click btnGameStart", "wait 4");
+		Assert.Equal("Main", scene());
 	}
 
 	[Fact]
