@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using System.Security.Cryptography;
 
 using SimpleJSON;
 
@@ -20,9 +19,6 @@ public class checkAccess : MonoBehaviour {
 	private UILabel objMsgbox;
 	
 	private int inStep = 0; // in step
-	
-	
-	static Dictionary<string, int> cj;
 	
 	// fnc
 	

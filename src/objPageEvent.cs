@@ -16,8 +16,6 @@ public class objPageEvent : MonoBehaviour {
 	private float maxSpeed = 30f;
 	private float accSpeed = 0.15f;
 	
-	private static Dictionary<string, int> ci;
-	
 	void Start () {
 		
 		inStatus = false;

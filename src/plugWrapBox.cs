@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using System.Security.Cryptography;
 using System.Collections.Generic;
 
 public class plugWrapBox : MonoBehaviour {

@@ -11,11 +11,6 @@ namespace Facebook
 	public delegate void FacebookDelegate(FBResult result);
 }
 
-namespace Facebook.MiniJSON
-{
-	public static class Json { }
-}
-
 public class FBResult
 {
 	public string Text { get; private set; }
