@@ -20,8 +20,8 @@ public class AndroidManager : MonoBehaviour
 	/// </summary>
 	private void AndroidMessage(string msg)
 	{
-		UnityEngine.GameObject gameObject = UnityEngine.GameObject.Find("MsgLabel/Label");
-		gameObject.GetComponent<UILabel>().text = msg;
+		UnityEngine.GameObject msgLabel = UnityEngine.GameObject.Find("MsgLabel/Label");
+		msgLabel.GetComponent<UILabel>().text = msg;
         dataLog.systemMessage(msg);
 	}
 }

@@ -55,11 +55,11 @@ public class checkAccess : MonoBehaviour {
 
 	void checkLanguage () {
 		GameObject useLangObj = transform.FindChild("grpButton/grpLanguage").gameObject;
-		foreach (Transform tmp in useLangObj.GetComponentsInChildren<Transform>()) {
-			if (tmp.name != "grpLanguage" && tmp.name != "Background") {
-				string[] imgname = tmp.FindChild("Background").GetComponent<UISprite>().spriteName.Split("_"[0]);
-				imgname[2] = (dataSystem.getOption("LANG") == tmp.name ? "ON" : "OFF");
-				tmp.FindChild("Background").GetComponent<UISprite>().spriteName = string.Join("_", imgname);
+		foreach (Transform langButton in useLangObj.GetComponentsInChildren<Transform>()) {
+			if (langButton.name != "grpLanguage" && langButton.name != "Background") {
+				string[] imgname = langButton.FindChild("Background").GetComponent<UISprite>().spriteName.Split("_"[0]);
+				imgname[2] = (dataSystem.getOption("LANG") == langButton.name ? "ON" : "OFF");
+				langButton.FindChild("Background").GetComponent<UISprite>().spriteName = string.Join("_", imgname);
 			}
 		}
 	

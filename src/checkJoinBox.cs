@@ -31,11 +31,11 @@ public class checkJoinBox : MonoBehaviour {
 	public void errorNickname () {
 		GameObject useObj = transform.FindChild("Wrap/grpInput/grpNickname").gameObject;
 		Destroy(useObj.GetComponent<TweenScale>());
-		TweenScale tmp = useObj.AddComponent<TweenScale>();
-		tmp.from = new Vector3(1.2f,1.2f,1f);
-		tmp.animationCurve = new AnimationCurve(new Keyframe(0,1),new Keyframe(0.5f,0),new Keyframe(1,1));
-		tmp.duration = 0.3f;
-        tmp.Play();
+		TweenScale tween = useObj.AddComponent<TweenScale>();
+		tween.from = new Vector3(1.2f,1.2f,1f);
+		tween.animationCurve = new AnimationCurve(new Keyframe(0,1),new Keyframe(0.5f,0),new Keyframe(1,1));
+		tween.duration = 0.3f;
+        tween.Play();
 		
 	}
 	
@@ -51,7 +51,7 @@ public class checkJoinBox : MonoBehaviour {
 		flagObject = new GameObject[dataSystem.ServiceCountry.Length];
 		
 		for (int i=0; i<dataSystem.ServiceCountry.Length; i++) {
-			string[] tmp = dataSystem.ServiceCountry[i].Split(":"[0]);
+			string[] country = dataSystem.ServiceCountry[i].Split(":"[0]);
 			
 			flagObject[i] = NGUITools.AddChild(scrollList, flagSprite.gameObject);
 			string s;
@@ -64,25 +64,25 @@ public class checkJoinBox : MonoBehaviour {
 				s = string.Empty;
 			}
 			
-			flagObject[i].name = "FLAG_" + s + i.ToString() +"_"+tmp[0];
-			flagObject[i].GetComponent<UISprite>().spriteName = "NATIONAL_FLAG_"+ (tmp[0]);
+			flagObject[i].name = "FLAG_" + s + i.ToString() +"_"+country[0];
+			flagObject[i].GetComponent<UISprite>().spriteName = "NATIONAL_FLAG_"+ (country[0]);
 			EventDelegate.Add(flagObject[i].GetComponent<UIButton>().onClick, new EventDelegate(this, "OnClickFlag"));
 		}
 		checkFlag();
 	}
 	
 	void OnClickFlag () {
-		string[] tmp = UIButton.current.name.Split("_"[0]);
-		useLang = tmp[2];
+		string[] nameParts = UIButton.current.name.Split("_"[0]);
+		useLang = nameParts[2];
 		checkFlag();
 	}
 	
 	void checkFlag () {
 		foreach(GameObject obj in flagObject) {
-			string[] tmp = obj.name.Split("_"[0]);
-			Color tmpColor = (tmp[2] == useLang ? Color.white : Color.gray);
-			obj.GetComponent<UISprite>().color = tmpColor;
-			obj.GetComponent<UIButton>().defaultColor = tmpColor;
+			string[] nameParts = obj.name.Split("_"[0]);
+			Color flagColor = (nameParts[2] == useLang ? Color.white : Color.gray);
+			obj.GetComponent<UISprite>().color = flagColor;
+			obj.GetComponent<UIButton>().defaultColor = flagColor;
 		}
 	}
 }

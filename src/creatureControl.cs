@@ -185,15 +185,15 @@ public class creatureControl : MonoBehaviour {
     	m = m > 3 ? 3 : m;
     	// Slots are fractions of half the height; with three blocks they sit at 0.75, 0.45 and
     	// 0.15.
-    	float[] num = (n == 1) ? new float[]{0.75f} : ((n == 2) ? new float[]{0.75f,0.45f} : ((n == 3) ? new float[]{0.75f,0.45f,0.15f} : new float[]{0.75f,0.45f,0.15f,-0.15f}));
-    	return new float[]{0, num[m] * ( dataSystem.getHeight() / 2 ) };
+    	float[] slots = (n == 1) ? new float[]{0.75f} : ((n == 2) ? new float[]{0.75f,0.45f} : ((n == 3) ? new float[]{0.75f,0.45f,0.15f} : new float[]{0.75f,0.45f,0.15f,-0.15f}));
+    	return new float[]{0, slots[m] * ( dataSystem.getHeight() / 2 ) };
     }
 
     float[] checkBlockVertical(int n, int m) {
     	m = m > 3 ? 3 : m;
     	// With two blocks, x lands at -0.75 and 0.75 of half the width.
-    	float[] num = (n == 1) ? new float[]{0.0f} : ((n == 2) ? new float[]{-0.75f,0.75f} : ((n == 3) ? new float[]{0,-0.75f,0.75f} : new float[]{-0.25f,0.25f,-0.75f,0.75f}));
-    	return new float[]{ num[m] * ( dataSystem.getWidth() / 2 ),0};
+    	float[] slots = (n == 1) ? new float[]{0.0f} : ((n == 2) ? new float[]{-0.75f,0.75f} : ((n == 3) ? new float[]{0,-0.75f,0.75f} : new float[]{-0.25f,0.25f,-0.75f,0.75f}));
+    	return new float[]{ slots[m] * ( dataSystem.getWidth() / 2 ),0};
     }
 
     float[] checkBlockRandom(int _count, int _i) {

@@ -956,23 +956,23 @@ public class dataSystem : MonoBehaviour
 		{
 			foreach(DictionaryEntry de in dataItemStats)
 			{
-				Hashtable temp = de.Value as Hashtable;
-				int Group = Int32.Parse(temp["Group"].ToString());
-				int Level = Int32.Parse(temp["Level"].ToString());
-				int Idx = Int32.Parse(temp["Idx"].ToString());
+				Hashtable list = de.Value as Hashtable;
+				int Group = Int32.Parse(list["Group"].ToString());
+				int Level = Int32.Parse(list["Level"].ToString());
+				int Idx = Int32.Parse(list["Idx"].ToString());
 
 				if(!dataItemGroup.Contains(Group))
 				{
 					dataItemGroup.Add(Group, new Hashtable());
 				}
 
-				Hashtable temp2 = dataItemGroup[Group] as Hashtable;
+				Hashtable levels = dataItemGroup[Group] as Hashtable;
 				// Maps group to level to item index. A later item with the same group and level
 				// overwrites the earlier one.
-				if(!temp2.Contains(Level))
-					temp2.Add (Level, Idx);
-				else temp2[Level] = Idx;
-				dataItemGroup[Group] = temp2;
+				if(!levels.Contains(Level))
+					levels.Add (Level, Idx);
+				else levels[Level] = Idx;
+				dataItemGroup[Group] = levels;
 			}
 		}
 	}
@@ -1053,24 +1053,23 @@ public class dataSystem : MonoBehaviour
 				Hashtable list = de.Value as Hashtable;
 				if( list["Type"].ToString() == "USE")
 				{
-					int temp_1 = getInven ( Int32.Parse(list["Idx"].ToString()) );
-					if( temp_1 > 0)
+					int haveCount = getInven ( Int32.Parse(list["Idx"].ToString()) );
+					if( haveCount > 0)
 					{
 						// SafetyShield
-						int temp_2 = 0;
+						int takeCount = 0;
 						// Items 79 and 80 are shield items capped by takeShieldCount; all other
 						// USE items are capped at takeUseItemInGame. This depends on setShield
 						// having already run, as in resetGameStats.
 						if(Int32.Parse(list["Idx"].ToString()) == useItemIdx_4 || Int32.Parse(list["Idx"].ToString()) == 80)
 						{
-							temp_2 = temp_1 > takeShieldCount() ? takeShieldCount() : temp_1;
-						} else temp_2 = temp_1 > takeUseItemInGame ? takeUseItemInGame : temp_1;
-						setGameInven(Int32.Parse(list["Idx"].ToString()), temp_2);
+							takeCount = haveCount > takeShieldCount() ? takeShieldCount() : haveCount;
+						} else takeCount = haveCount > takeUseItemInGame ? takeUseItemInGame : haveCount;
+						setGameInven(Int32.Parse(list["Idx"].ToString()), takeCount);
 						// The amount taken into the game is subtracted from the stored inventory,
 						// so the two tables together keep the total.
-						setInven(Int32.Parse(list["Idx"].ToString()), -temp_2);
+						setInven(Int32.Parse(list["Idx"].ToString()), -takeCount);
 					}
-					temp_1 = 0;
 				}
 			}
 
@@ -1189,19 +1188,19 @@ public class dataSystem : MonoBehaviour
 
 	public static string getFriend(string n, string m)
 	{
-		Hashtable temp = getFriend(n);
-		if(temp.Contains(m))
+		Hashtable friend = getFriend(n);
+		if(friend.Contains(m))
 		{
-			return temp[m].ToString();
+			return friend[m].ToString();
 		}
 		return null;
 	}
 
 	public static void setFriend(string n, string m, string v)
 	{
-		Hashtable temp = getFriend(n);
-		temp[m] = v;
-		dataFriends[n] = temp;
+		Hashtable friend = getFriend(n);
+		friend[m] = v;
+		dataFriends[n] = friend;
 	}
 
 	public static bool getStatus()

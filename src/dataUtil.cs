@@ -27,15 +27,15 @@ public class dataUtil : MonoBehaviour
 
         if (strTemp != string.Empty)
         {
-            string strRetunEndd = string.Empty;
+            string strReturn = string.Empty;
             string[] myStrArr = strTemp.Split(new string[] { "###" }, System.StringSplitOptions.None);
             for (int i = 0; i < myStrArr.Length; ++i)
             {
                 // Each fragment is followed by the param of the same index; fragments beyond
                 // param.Length get nothing appended.
-                strRetunEndd = strRetunEndd + myStrArr[i] + (param.Length > i ? param[i] : string.Empty);
+                strReturn = strReturn + myStrArr[i] + (param.Length > i ? param[i] : string.Empty);
             }
-            return strRetunEndd;
+            return strReturn;
         }
         // A missing or empty line returns null here, not an empty string.
         return null;
@@ -105,10 +105,10 @@ public class dataUtil : MonoBehaviour
 		}
 		if (Application.platform == RuntimePlatform.Android)
 		{
-			string strAndoid = Application.persistentDataPath;
+			string strAndroid = Application.persistentDataPath;
 			// Uses the parent folder of persistentDataPath.
-			strAndoid = strAndoid.Substring(0, strAndoid.LastIndexOf("/"));
-			return Path.Combine(strAndoid, filename);
+			strAndroid = strAndroid.Substring(0, strAndroid.LastIndexOf("/"));
+			return Path.Combine(strAndroid, filename);
 		}
 		string strEdit = Application.dataPath;
 		return Path.Combine(strEdit, filename);

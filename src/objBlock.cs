@@ -15,7 +15,7 @@ public class objBlock : MonoBehaviour {
     private float inSpeed = 1.8F;
     private float SizeX;
     private float SizeY;
-    private string SpliteName;
+    private string SpriteName;
     private UISprite thisSprite;
     private System.Collections.ArrayList triggerObject = new System.Collections.ArrayList();
     private bool inStatus;
@@ -25,9 +25,9 @@ public class objBlock : MonoBehaviour {
         thisSprite = GetComponent<UISprite>();
         thisSprite.depth = 2;
         thisSprite.enabled = true;
-        SpliteName = thisSprite.spriteName;
+        SpriteName = thisSprite.spriteName;
         // Drops the last character of the sprite name so damage frames 1 to 6 can be appended.
-        SpliteName = SpliteName.Substring(0, SpliteName.Length - 1);
+        SpriteName = SpriteName.Substring(0, SpriteName.Length - 1);
         SizeX = GetComponent<BoxCollider>().size.x; //블럭길이
         SizeY = GetComponent<BoxCollider>().size.y;
     }
@@ -104,13 +104,13 @@ public class objBlock : MonoBehaviour {
                             NowHP = NowHP - dataSystem.getCharDamage();
                             // Sprite frame follows remaining HP: 75% or more frame 1, 50% frame 2,
                             // 25% frame 3; below that it stays on 3.
-                            float fBtm = (NowHP / FullHP) * 100;
-                            if (fBtm >= 75) {
-                                thisSprite.spriteName = SpliteName + "1";
-                            } else if (fBtm >= 50) {
-                                thisSprite.spriteName = SpliteName + "2";
-                            } else if (fBtm >= 25) {
-                                thisSprite.spriteName = SpliteName + "3";
+                            float HPRate = (NowHP / FullHP) * 100;
+                            if (HPRate >= 75) {
+                                thisSprite.spriteName = SpriteName + "1";
+                            } else if (HPRate >= 50) {
+                                thisSprite.spriteName = SpriteName + "2";
+                            } else if (HPRate >= 25) {
+                                thisSprite.spriteName = SpriteName + "3";
                             }
                             if (NowHP <= 0) {
                                 StartCoroutine("destroyObject", hit);
@@ -171,13 +171,13 @@ public class objBlock : MonoBehaviour {
         // Drop spawns 10 units below the block centre.
         dataSystem.getItem(transform.localPosition.x, transform.localPosition.y - 10);
         yield return new WaitForSeconds(0.2F);
-        thisSprite.spriteName = SpliteName + "4";
+        thisSprite.spriteName = SpriteName + "4";
         // Turns the collider solid so the breaking block no longer fires triggers.
         GetComponent<BoxCollider>().isTrigger = false;
         yield return new WaitForSeconds(0.2F);
-        thisSprite.spriteName = SpliteName + "5";
+        thisSprite.spriteName = SpriteName + "5";
         yield return new WaitForSeconds(0.2F);
-        thisSprite.spriteName = SpliteName + "6";
+        thisSprite.spriteName = SpriteName + "6";
         yield return new WaitForSeconds(0.2F);
         Destroy(gameObject);
     }

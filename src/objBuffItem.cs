@@ -16,13 +16,13 @@ public class objBuffItem : MonoBehaviour {
 			if (dataAction.getTimerInt(BuffNo) <= 4) {
 				if (inStatus) {
 					inStatus = false;
-					TweenAlpha tmp = gameObject.AddComponent<TweenAlpha>();
-					tmp.animationCurve = new AnimationCurve(new Keyframe(0,1),new Keyframe(0.5f,0.2f),new Keyframe(1,1));
-					tmp.from = 0;
-					tmp.to = 1;
-					tmp.duration = 0.5f;
-					tmp.style = UITweener.Style.Loop;
-			        tmp.Play();
+					TweenAlpha tween = gameObject.AddComponent<TweenAlpha>();
+					tween.animationCurve = new AnimationCurve(new Keyframe(0,1),new Keyframe(0.5f,0.2f),new Keyframe(1,1));
+					tween.from = 0;
+					tween.to = 1;
+					tween.duration = 0.5f;
+					tween.style = UITweener.Style.Loop;
+			        tween.Play();
 				}
 			} else {
 				inStatus = true;

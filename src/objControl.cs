@@ -1,20 +1,20 @@
 using UnityEngine;
 
 public class objControl : MonoBehaviour {
-    private UISprite obj;
+    private UISprite thisSprite;
 
     void Start() {
-        obj = GetComponent<UISprite>();
+        thisSprite = GetComponent<UISprite>();
     }
 
     /// <summary>
     /// Swaps sprites by name, so sprite names must contain "idle" or "hover".
     /// </summary>
     public void OnIdle() {
-        obj.spriteName = obj.spriteName.Replace("hover", "idle");
+        thisSprite.spriteName = thisSprite.spriteName.Replace("hover", "idle");
     }
 
     public void OnHover() {
-        obj.spriteName = obj.spriteName.Replace("idle", "hover");
+        thisSprite.spriteName = thisSprite.spriteName.Replace("idle", "hover");
     }
 }

@@ -19,10 +19,10 @@ public class objGameover : MonoBehaviour {
         System.Collections.Generic.SortedDictionary<string, int> tmpScore = new System.Collections.Generic.SortedDictionary<string, int>();
         foreach (System.Collections.DictionaryEntry data in dataSystem.dataFriends)
         {
-            System.Collections.Hashtable tmp = data.Value as System.Collections.Hashtable;
+            System.Collections.Hashtable friend = data.Value as System.Collections.Hashtable;
             // SortedDictionary.Add throws on a duplicate key, so the player's ID must not also be
             // a friend key.
-            tmpScore.Add(data.Key.ToString(), int.Parse(tmp["Score"].ToString()));
+            tmpScore.Add(data.Key.ToString(), int.Parse(friend["Score"].ToString()));
         }
         tmpScore.Add(dataSystem.getUserStats("USRID"), int.Parse(dataSystem.getUserStats("Score").ToString()));
         var sortedDict = from entry in tmpScore orderby entry.Value ascending select entry;

@@ -19,7 +19,7 @@ public class objMeteor : MonoBehaviour
     private float SizeX;                        // 운석의 가로 크기.
     private float SizeY;                        // 운석의 세로 크기.
 
-    private string SpliteName;                  // 운석의 이미지 명.
+    private string SpriteName;                  // 운석의 이미지 명.
     private UISprite thisSprite;			    // This UISprite
 
     private bool inStatus;                      // 현재 상태 표시.
@@ -40,10 +40,10 @@ public class objMeteor : MonoBehaviour
         angleRate = UnityEngine.Random.Range(-100, 100);
         SizeX = thisSprite.width;
         SizeY = thisSprite.height;
-        SpliteName = thisSprite.spriteName;
+        SpriteName = thisSprite.spriteName;
         // The last character of the sprite name is dropped so damage stages can append "1" to "4"
         // to the base name.
-        SpliteName = SpliteName.Substring(0, SpliteName.Length - 1);
+        SpriteName = SpriteName.Substring(0, SpriteName.Length - 1);
 	}
 
 	void FixedUpdate()
@@ -168,13 +168,13 @@ public class objMeteor : MonoBehaviour
                         // 25 the sprite is not changed.
                         float HPRate = (NowHP / FullHP) * 100;
                         if (HPRate >= 100)
-                            thisSprite.spriteName = SpliteName + "1";
+                            thisSprite.spriteName = SpriteName + "1";
                         else if (HPRate >= 75 && HPRate < 100)
-                            thisSprite.spriteName = SpliteName + "2";
+                            thisSprite.spriteName = SpriteName + "2";
                         else if (HPRate >= 50 && HPRate < 75)
-                            thisSprite.spriteName = SpliteName + "3";
+                            thisSprite.spriteName = SpriteName + "3";
                         else if (HPRate >= 25 && HPRate < 50)
-                            thisSprite.spriteName = SpliteName + "4";
+                            thisSprite.spriteName = SpriteName + "4";
                         
                         // A surviving meteor is pushed horizontally away from the missile's x.
                         if (NowHP <= 0)

@@ -10,11 +10,11 @@ public class objPage3Message : MonoBehaviour {
 	
 	void Start() {
 		if(dataSystem.getUserStats("USRCODE") != string.Empty) {
-			StartCoroutine("WaitRankingRequest");
+			StartCoroutine("WaitMessageRequest");
 		}
 	}
 	
-	IEnumerator WaitRankingRequest() {
+	IEnumerator WaitMessageRequest() {
 		
 		Hashtable udata = new Hashtable();
 		udata.Add("USRCODE", dataSystem.getUserStats("USRCODE").ToString());

@@ -59,9 +59,9 @@ public class objProfile : MonoBehaviour
 				useAbilityNumber = n;
 			} else {
 				// Amount still missing, e.g. 8 held for a price of 20 gives 12.
-				int _ilak = Mathf.Abs(dataSystem.getCash() - int.Parse(itemdata["Cash"].ToString()));
+				int inNeedCrystal = Mathf.Abs(dataSystem.getCash() - int.Parse(itemdata["Cash"].ToString()));
 				GameObject boxObj = NGUITools.AddChild(GameObject.Find("UI Root/Camera/Anchor"),Resources.Load("WrapBox") as GameObject);
-				boxObj.GetComponent<plugWrapBox>().setText(dataUtil.loadLocale("system_locale",dataSystem.getOption("LANG"),19),dataUtil.loadLocale("shop_locale",dataSystem.getOption("LANG"),4,new string[] { _ilak.ToString() }) + "\n" + dataUtil.loadLocale("shop_locale",dataSystem.getOption("LANG"),11),dataUtil.loadLocale("menu_locale",dataSystem.getOption("LANG"),2),dataUtil.loadLocale("menu_locale",dataSystem.getOption("LANG"),1));
+				boxObj.GetComponent<plugWrapBox>().setText(dataUtil.loadLocale("system_locale",dataSystem.getOption("LANG"),19),dataUtil.loadLocale("shop_locale",dataSystem.getOption("LANG"),4,new string[] { inNeedCrystal.ToString() }) + "\n" + dataUtil.loadLocale("shop_locale",dataSystem.getOption("LANG"),11),dataUtil.loadLocale("menu_locale",dataSystem.getOption("LANG"),2),dataUtil.loadLocale("menu_locale",dataSystem.getOption("LANG"),1));
 				boxObj.GetComponent<plugWrapBox>().setOkayEvent(new EventDelegate(this,"runPurchase"));
 			}
 		}

@@ -71,7 +71,7 @@ public class plugFacebook : MonoBehaviour {
 		yield return new WaitForEndOfFrame();
 		FB.API("me?fields=id,email,name,first_name,last_name,gender,locale,picture", Facebook.HttpMethod.GET, callbackFacebookInfo);
 	}
-	IEnumerator OnFacebookFreinds () {
+	IEnumerator OnFacebookFriends () {
 		system_msg.text = dataUtil.loadLocale("system_locale","EN",15);
 		yield return new WaitForEndOfFrame();
 		FB.API("me/friends?fields=id,name,picture", Facebook.HttpMethod.GET, callbackFacebookFriends);
@@ -104,7 +104,7 @@ public class plugFacebook : MonoBehaviour {
 			FBUser.Add("locale", data["locale"].Value);
 			FBUser.Add("picture", data["picture"]["data"]["url"].Value);
 			
-			StartCoroutine("OnFacebookFreinds");
+			StartCoroutine("OnFacebookFriends");
 		} else {
 			btnEnabled(true);
 			system_msg.text = dataUtil.loadLocale("system_locale","EN",4);
