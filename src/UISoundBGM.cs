@@ -18,9 +18,9 @@ public class UISoundBGM : MonoBehaviour {
     void LateUpdate() {
         
         // Applies the option only when it changes, not on every frame.
-        if (int.Parse(dataSystem.getOption("BGM").ToString()) != inSound) {
+        if (int.Parse(dataSystem.getOption("BGM")) != inSound) {
 
-            inSound = int.Parse(dataSystem.getOption("BGM").ToString());
+            inSound = int.Parse(dataSystem.getOption("BGM"));
 
             GetComponent < AudioSource > ().mute = (inSound == 1) ? false : true;
             GetComponent < AudioSource > ().enabled = (inSound == 1) ? true : false;

@@ -29,9 +29,9 @@ public class UISoundEFT : MonoBehaviour {
 
     void LateUpdate() {
         
-        if (int.Parse(dataSystem.getOption("SOUND").ToString()) != inSound) {
+        if (int.Parse(dataSystem.getOption("SOUND")) != inSound) {
 
-            inSound = int.Parse(dataSystem.getOption("SOUND").ToString());
+            inSound = int.Parse(dataSystem.getOption("SOUND"));
 
             if (inButton) {
 

@@ -23,7 +23,7 @@ public class dataInven : MonoBehaviour
 			dataLog.systemMessage(dataUtil.loadLocale("shop_locale", dataSystem.getOption("LANG"), 5, new string[] { (gPrice - dataSystem.getGold()).ToString() }));
 			return;
 		}
-		if(int.Parse(itemdata["GainLevel"].ToString()) > int.Parse(dataSystem.getCharStats("Level").ToString())) {
+		if(int.Parse(itemdata["GainLevel"].ToString()) > int.Parse(dataSystem.getCharStats("Level"))) {
 			dataLog.systemMessage(dataUtil.loadLocale("shop_locale", dataSystem.getOption("LANG"), 6, new string[] { itemdata["GainLevel"].ToString() }));
 			return;
 		}

@@ -310,31 +310,31 @@ public class dataSystem : MonoBehaviour
 	{
 		// A stat level L above 0 runs item abiItemIdx + L - 1; for example, Stat_36 at level 2
 		// runs item 37. Level 0 instead adds zero to that buffer.
-		if(Int32.Parse(getCharStats("Stat_"+abiItemIdx_1.ToString()).ToString()) > 0)
+		if(Int32.Parse(getCharStats("Stat_"+abiItemIdx_1.ToString())) > 0)
 		{
-			dataAction.runItemNumber(abiItemIdx_1 + (Int32.Parse(getCharStats("Stat_"+abiItemIdx_1.ToString()).ToString()) - 1));
+			dataAction.runItemNumber(abiItemIdx_1 + (Int32.Parse(getCharStats("Stat_"+abiItemIdx_1.ToString())) - 1));
 		} else setCharDamage(0f);
 
-		if(Int32.Parse(getCharStats("Stat_"+abiItemIdx_2.ToString()).ToString()) > 0)
+		if(Int32.Parse(getCharStats("Stat_"+abiItemIdx_2.ToString())) > 0)
 		{
-			dataAction.runItemNumber(abiItemIdx_2 + (Int32.Parse(getCharStats("Stat_"+abiItemIdx_2.ToString()).ToString()) - 1));
+			dataAction.runItemNumber(abiItemIdx_2 + (Int32.Parse(getCharStats("Stat_"+abiItemIdx_2.ToString())) - 1));
 		} else setBulletLength(0f);
 
-		if(Int32.Parse(getCharStats("Stat_"+abiItemIdx_3.ToString()).ToString()) > 0)
+		if(Int32.Parse(getCharStats("Stat_"+abiItemIdx_3.ToString())) > 0)
 		{
-			dataAction.runItemNumber(abiItemIdx_3 + (Int32.Parse(getCharStats("Stat_"+abiItemIdx_3.ToString()).ToString()) - 1));
+			dataAction.runItemNumber(abiItemIdx_3 + (Int32.Parse(getCharStats("Stat_"+abiItemIdx_3.ToString())) - 1));
 		} else setBulletChargeCount(0);
 
-		if(Int32.Parse(getCharStats("Stat_"+abiItemIdx_4.ToString()).ToString()) > 0)
+		if(Int32.Parse(getCharStats("Stat_"+abiItemIdx_4.ToString())) > 0)
 		{
-			dataAction.runItemNumber(abiItemIdx_4 + (Int32.Parse(getCharStats("Stat_"+abiItemIdx_4.ToString()).ToString()) - 1));
+			dataAction.runItemNumber(abiItemIdx_4 + (Int32.Parse(getCharStats("Stat_"+abiItemIdx_4.ToString())) - 1));
 		} else setBulletChargeTime(0f);
 	}
 
 	public static int getActionPoint()
 	{
-		string n = getUserStats("ActionPoint").ToString();
-		return n != string.Empty ? int.Parse(n.ToString()) : 0;
+		string n = getUserStats("ActionPoint");
+		return n != string.Empty ? int.Parse(n) : 0;
 	}
 
 	public static void setActionPoint(int n)
@@ -351,8 +351,8 @@ public class dataSystem : MonoBehaviour
 
 	public static int getActionPointDate()
 	{
-		string n = getUserStats("ActionPointDate").ToString();
-		return n != string.Empty ? int.Parse(n.ToString()) : 0;
+		string n = getUserStats("ActionPointDate");
+		return n != string.Empty ? int.Parse(n) : 0;
 	}
 	public static void setActionPointDate(int n)
 	{
@@ -361,8 +361,8 @@ public class dataSystem : MonoBehaviour
 
 	public static int getCash()
 	{
-		string n = getUserStats("Cash").ToString();
-		return n != string.Empty ? int.Parse(n.ToString()) : 0;
+		string n = getUserStats("Cash");
+		return n != string.Empty ? int.Parse(n) : 0;
 	}
 	public static void setCash(int n)
 	{
@@ -373,13 +373,13 @@ public class dataSystem : MonoBehaviour
 	{
 		// The result is the cash left after spending n; a negative value means there is not
 		// enough. The stored value must be numeric, because an empty string makes Parse throw.
-		return int.Parse(getUserStats("Cash").ToString()) - n;
+		return int.Parse(getUserStats("Cash")) - n;
 	}
 
 	public static int getGold()
 	{
-		string n = getUserStats("Gold").ToString();
-		return n != string.Empty ? int.Parse(n.ToString()) : 0;
+		string n = getUserStats("Gold");
+		return n != string.Empty ? int.Parse(n) : 0;
 	}
 	public static void setGold(int n)
 	{
@@ -389,7 +389,7 @@ public class dataSystem : MonoBehaviour
 	public static int checkGold(int n)
 	{
 		// As with checkCash, a negative result means not enough gold.
-		return int.Parse(getUserStats("Gold").ToString()) - n;
+		return int.Parse(getUserStats("Gold")) - n;
 	}
 
 	public static void resetGameStats()
@@ -409,9 +409,9 @@ public class dataSystem : MonoBehaviour
 	
 		// An ability turns on only if its status is above 0 and AbilityUse matches its slot number
 		// (1 magnet, 2 shield, 3 double gold).
-		setMagnet(Int32.Parse(getCharStats("AbilityStatus1").ToString()) > 0 ? Int32.Parse(getCharStats("AbilityUse").ToString()) == 1 ? true : false : false);
-		setShield(Int32.Parse(getCharStats("AbilityStatus2").ToString()) > 0 ? Int32.Parse(getCharStats("AbilityUse").ToString()) == 2 ? true : false : false);
-		setDoubleGold(Int32.Parse(getCharStats("AbilityStatus3").ToString()) > 0 ? Int32.Parse(getCharStats("AbilityUse").ToString()) == 3 ? true : false : false);
+		setMagnet(Int32.Parse(getCharStats("AbilityStatus1")) > 0 ? Int32.Parse(getCharStats("AbilityUse")) == 1 ? true : false : false);
+		setShield(Int32.Parse(getCharStats("AbilityStatus2")) > 0 ? Int32.Parse(getCharStats("AbilityUse")) == 2 ? true : false : false);
+		setDoubleGold(Int32.Parse(getCharStats("AbilityStatus3")) > 0 ? Int32.Parse(getCharStats("AbilityUse")) == 3 ? true : false : false);
 
 		gameStatus = true;
 		pauseStatus = true;
@@ -491,7 +491,7 @@ public class dataSystem : MonoBehaviour
 	{
 		// Stage / count is integer division, so this term stays 0 until the stage reaches the
 		// stage count; with 10 stages, stage 5 adds 0 and stage 10 adds one more metDefSpeed.
-		return metDefSpeed * (Int32.Parse(getStage().ToString()) / (dataStageStats.Count > 0 ? dataStageStats.Count : 1));
+		return metDefSpeed * (getStage() / (dataStageStats.Count > 0 ? dataStageStats.Count : 1));
 	}
 
 	public static void setMeteorSpeed(float n)

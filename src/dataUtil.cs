@@ -16,7 +16,7 @@ public class dataUtil : MonoBehaviour
 	
 	public static string loadLocale(string n, string m, int l)
 	{
-		string[] strByLine = loadLocale(n,m).ToString().Split("\n"[0]);
+		string[] strByLine = loadLocale(n,m).Split("\n"[0]);
         // l is a zero-based line index; an index past the last line gives an empty string.
         return strByLine.Length > l ? strByLine[l] : string.Empty;
 	}

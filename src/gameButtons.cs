@@ -53,15 +53,15 @@ public class gameButtons : MonoBehaviour {
 
 	void changeOption(string n, int m) {
 		// Stored options are "1" for on and "0" for off, so a toggle flips between them.
-		dataSystem.setOption(n,int.Parse(dataSystem.getOption(n).ToString()) == 1 ? "0" : "1");
+		dataSystem.setOption(n,int.Parse(dataSystem.getOption(n)) == 1 ? "0" : "1");
 		setOption(n, m);
 	}
 
 	void setOption(string n, int m) {
 		// With no stored value the icon keeps its sprite but the label still loads.
 		if(dataSystem.getOption(n) != string.Empty) {
-			transform.FindChild("btn" + n + "/Background").GetComponent<UISprite>().spriteName = "options_" + n.ToLower() + "_" + ( int.Parse(dataSystem.getOption(n).ToString()) == 1 ? "on" : "off");
+			transform.FindChild("btn" + n + "/Background").GetComponent<UISprite>().spriteName = "options_" + n.ToLower() + "_" + ( int.Parse(dataSystem.getOption(n)) == 1 ? "on" : "off");
 		}
-		transform.FindChild("btn" + n + "/Label").GetComponent<UILabel>().text = dataUtil.loadLocale("options_locale",dataSystem.getOption("LANG"),m).ToString();
+		transform.FindChild("btn" + n + "/Label").GetComponent<UILabel>().text = dataUtil.loadLocale("options_locale",dataSystem.getOption("LANG"),m);
 	}
 }

@@ -233,7 +233,7 @@ public class gameControl : MonoBehaviour {
         string nameMissile;
         // Stat_6 selects the missile prefab: 1 gives Missile_2, 2 gives Missile_3, any other value
         // gives Missile_1.
-        switch (int.Parse(dataSystem.getCharStats("Stat_6").ToString()))
+        switch (int.Parse(dataSystem.getCharStats("Stat_6")))
         {
 
             case 1:
@@ -401,7 +401,7 @@ public class gameControl : MonoBehaviour {
 
                         GetComponent < CharacterController > ().enabled = false;
 
-                        if (int.Parse(dataSystem.getOption("SOUND").ToString()) == 1) {
+                        if (int.Parse(dataSystem.getOption("SOUND")) == 1) {
                             GetComponent < AudioSource > ().enabled = true;
                         }
 
@@ -488,13 +488,13 @@ public class gameControl : MonoBehaviour {
                 PanelGameover.SetActive(true);
 
                 // The level only ever rises from the reply; a lower server level is ignored.
-                if (int.Parse(dataSystem.getCharStats("Level").ToString()) < data[1][4].AsInt) {
+                if (int.Parse(dataSystem.getCharStats("Level")) < data[1][4].AsInt) {
 
                     dataSystem.setCharStats("Level", data[1][4].Value);
                     PanelGameover.GetComponent < gameoverControl > ().effLevelup();
                 }
 
-                if (int.Parse(dataSystem.getUserStats("Score").ToString()) < int.Parse(udata["S"].ToString())) {
+                if (int.Parse(dataSystem.getUserStats("Score")) < int.Parse(udata["S"].ToString())) {
 
                     dataSystem.setUserStats("Score", udata["S"].ToString());
                     PanelGameover.GetComponent < gameoverControl > ().effBest();
@@ -508,23 +508,23 @@ public class gameControl : MonoBehaviour {
                 dataSystem.dataRankingFacebook = null;
 
                 // save total stats.
-                if (int.Parse(dataSystem.getPlayInfo("BESTWAVE").ToString()) < dataSystem.getStage()) {
+                if (int.Parse(dataSystem.getPlayInfo("BESTWAVE")) < dataSystem.getStage()) {
                     
                     dataSystem.setPlayInfo("BESTWAVE", dataSystem.getStage().ToString());
                 }
-                if (int.Parse(dataSystem.getPlayInfo("BESTSCORE").ToString()) < (dataSystem.getAcquiredScore() + (int)Mathf.Ceil(dataSystem.metInTime))) {
+                if (int.Parse(dataSystem.getPlayInfo("BESTSCORE")) < (dataSystem.getAcquiredScore() + (int)Mathf.Ceil(dataSystem.metInTime))) {
 
                     dataSystem.setPlayInfo("BESTSCORE", (dataSystem.getAcquiredScore() + (int)Mathf.Ceil(dataSystem.metInTime)).ToString());
                 }
-                if (int.Parse(dataSystem.getPlayInfo("BESTGAINGOLD").ToString()) < int.Parse(udata["G"].ToString())) {
+                if (int.Parse(dataSystem.getPlayInfo("BESTGAINGOLD")) < int.Parse(udata["G"].ToString())) {
                     
                     dataSystem.setPlayInfo("BESTGAINGOLD", udata["G"].ToString());
                 }
-                dataSystem.setPlayInfo("PLAYGAME", (int.Parse(dataSystem.getPlayInfo("PLAYGAME").ToString()) + 1).ToString());
-                dataSystem.setPlayInfo("PLAYTIME", (int.Parse(dataSystem.getPlayInfo("PLAYTIME").ToString()) + (int)Mathf.Floor(Time.time - runTime)).ToString());
-                dataSystem.setPlayInfo("PLAYGAINGOLD", (int.Parse(dataSystem.getPlayInfo("PLAYGAINGOLD").ToString()) + int.Parse(udata["G"].ToString())).ToString());
+                dataSystem.setPlayInfo("PLAYGAME", (int.Parse(dataSystem.getPlayInfo("PLAYGAME")) + 1).ToString());
+                dataSystem.setPlayInfo("PLAYTIME", (int.Parse(dataSystem.getPlayInfo("PLAYTIME")) + (int)Mathf.Floor(Time.time - runTime)).ToString());
+                dataSystem.setPlayInfo("PLAYGAINGOLD", (int.Parse(dataSystem.getPlayInfo("PLAYGAINGOLD")) + int.Parse(udata["G"].ToString())).ToString());
                 // This depends on the creature panel being at this exact scene path.
-                dataSystem.setPlayInfo("DESTROYMETEOR", (int.Parse(dataSystem.getPlayInfo("DESTROYMETEOR").ToString()) + GameObject.Find("UI Root/Camera/Anchor/GamePanel/UI/Creature").GetComponent < creatureControl > ().dropCount).ToString());
+                dataSystem.setPlayInfo("DESTROYMETEOR", (int.Parse(dataSystem.getPlayInfo("DESTROYMETEOR")) + GameObject.Find("UI Root/Camera/Anchor/GamePanel/UI/Creature").GetComponent < creatureControl > ().dropCount).ToString());
                 break;
 
             default:

@@ -96,7 +96,7 @@ public class objBlock : MonoBehaviour {
                 case "Missile":
                     if (checkObject(hit.gameObject)) {
                         triggerObject.Add(hit.gameObject);
-                        if (int.Parse(dataSystem.getOption("SOUND").ToString()) == 1) {
+                        if (int.Parse(dataSystem.getOption("SOUND")) == 1) {
                             StartCoroutine("OnSound");
                         }
                         // HP of exactly 99999 marks a block that never takes damage.

@@ -5,7 +5,7 @@ public class objCash : MonoBehaviour {
 	int useCash;
 	
 	void Start() {
-		useCash = int.Parse(dataSystem.getCash().ToString());
+		useCash = dataSystem.getCash();
 		(this.GetComponent<UILabel>()).text = useCash.ToString();
 	}
 	
@@ -16,7 +16,7 @@ public class objCash : MonoBehaviour {
 	/// </summary>
 	void Update() {
 		
-		int tmpCash = int.Parse(dataSystem.getCash().ToString());
+		int tmpCash = dataSystem.getCash();
 		
 		if(useCash > tmpCash) {
 			

@@ -96,7 +96,7 @@ public class objDropItem : MonoBehaviour {
                 }
                 dataAction.runItemNumber(ItemNo);
             }
-            if (int.Parse(dataSystem.getOption("SOUND").ToString()) == 1) {
+            if (int.Parse(dataSystem.getOption("SOUND")) == 1) {
                 GetComponent<AudioSource>().enabled = true;
             }
             // Shrinks rather than destroys at once so the pickup sound can start first.

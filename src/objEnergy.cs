@@ -21,7 +21,7 @@ public class objEnergy : MonoBehaviour {
 			
 			// Remaining seconds equal the server delay minus the time since the last sync.
 			// Example: 300 minus 25 gives 275, shown as 4:35.
-			int tmpActionTime = int.Parse(dataSystem.getActionPointDate().ToString()) - ((int)Time.time - dataSystem.chkActionDate);
+			int tmpActionTime = dataSystem.getActionPointDate() - ((int)Time.time - dataSystem.chkActionDate);
 			
 			if(tmpActionTime > 0) {
 				
@@ -31,7 +31,7 @@ public class objEnergy : MonoBehaviour {
 				// Single-digit seconds get a leading zero.
 				transform.Find("RechargeTime").GetComponent<UILabel>().text = tmpActionMinute + ":" + (tmpActionSecond.ToString().Length > 1 ? string.Empty : "0") + tmpActionSecond;
 				
-			} else if(int.Parse(dataSystem.getActionPointDate().ToString()) == -1) {
+			} else if(dataSystem.getActionPointDate() == -1) {
 				
 				transform.Find("RechargeTime").GetComponent<UILabel>().text = "MAX";
 				

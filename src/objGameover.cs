@@ -24,7 +24,7 @@ public class objGameover : MonoBehaviour {
             // a friend key.
             tmpScore.Add(data.Key.ToString(), int.Parse(friend["Score"].ToString()));
         }
-        tmpScore.Add(dataSystem.getUserStats("USRID"), int.Parse(dataSystem.getUserStats("Score").ToString()));
+        tmpScore.Add(dataSystem.getUserStats("USRID"), int.Parse(dataSystem.getUserStats("Score")));
         var sortedDict = from entry in tmpScore orderby entry.Value ascending select entry;
 
         System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, int>> myList = System.Linq.Enumerable.ToList(sortedDict);
@@ -36,7 +36,7 @@ public class objGameover : MonoBehaviour {
         {
             int listVal = listScore.Value;
             // Entries with score 0 or less are skipped and take no rank.
-            if (int.Parse(listVal.ToString()) > 0)
+            if (listVal > 0)
             {
                 GameObject tmpObj = NGUITools.AddChild(transform.Find("Grid").gameObject, (GameObject)Resources.Load("Page/OverRanking"));
                 System.Collections.Hashtable hashTemp;

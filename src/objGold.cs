@@ -8,13 +8,13 @@ public class objGold : MonoBehaviour {
 	int useGold;
 	
 	void Start() {
-		useGold = int.Parse(dataSystem.getGold().ToString());
+		useGold = dataSystem.getGold();
 		(this.GetComponent<UILabel>()).text = useGold.ToString();
 	}
 	
 	void Update() {
 		
-		int tmpGold = int.Parse(dataSystem.getGold().ToString());
+		int tmpGold = dataSystem.getGold();
 		
 		if(useGold > tmpGold) {
 			

@@ -17,7 +17,7 @@ public class objHole : MonoBehaviour {
             case "Meteor":
                 if (checkObject(hit.gameObject)) {
                     triggerObject.Add(hit.gameObject);
-                    if (int.Parse(dataSystem.getOption("SOUND").ToString()) == 1) {
+                    if (int.Parse(dataSystem.getOption("SOUND")) == 1) {
                         // Toggling the source off and on restarts its sound on every new meteor.
                         GetComponent<AudioSource>().enabled = false;
                         GetComponent<AudioSource>().enabled = true;

@@ -62,7 +62,7 @@ public class objInfo : MonoBehaviour {
 		if(inText > 1) {
 			ItemLevel.transform.parent.gameObject.SetActive(true);
 			ItemLevel.GetComponent<UILabel>().text = inText.ToString();
-			ItemLevel.GetComponent<UILabel>().color = (inText > int.Parse(dataSystem.getCharStats("Level").ToString()) ? Color.red : Color.yellow);
+			ItemLevel.GetComponent<UILabel>().color = (inText > int.Parse(dataSystem.getCharStats("Level")) ? Color.red : Color.yellow);
 		} else {
 			ItemLevel.transform.parent.gameObject.SetActive(false);
 		}

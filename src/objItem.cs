@@ -185,12 +185,12 @@ public class objItem : MonoBehaviour {
 				
 				if(itemData["Type"].ToString() == "UP") {
 					
-					ItemNo = dataSystem.getItemGroupNumber(int.Parse(itemData["Group"].ToString()), int.Parse(dataSystem.getCharStats("Stat_" + itemData["Group"].ToString()).ToString())+1);
+					ItemNo = dataSystem.getItemGroupNumber(int.Parse(itemData["Group"].ToString()), int.Parse(dataSystem.getCharStats("Stat_" + itemData["Group"].ToString()))+1);
 					
 					if(ItemNo <= 0) {
 						buyStatus = false;
 						isMax = true;
-						ItemNo = dataSystem.getItemGroupNumber(int.Parse(itemData["Group"].ToString()), int.Parse(dataSystem.getCharStats("Stat_" + itemData["Group"].ToString()).ToString()));
+						ItemNo = dataSystem.getItemGroupNumber(int.Parse(itemData["Group"].ToString()), int.Parse(dataSystem.getCharStats("Stat_" + itemData["Group"].ToString())));
 					}
 					
 					if(ItemNo > 0) {

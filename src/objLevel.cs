@@ -6,7 +6,7 @@ public class objLevel : MonoBehaviour {
 	/// Rewrites the level label every frame from the current character stats.
 	/// </summary>
 	void Update () {
-		GetComponent<UILabel>().text = dataSystem.getCharStats("Level").ToString ();
+		GetComponent<UILabel>().text = dataSystem.getCharStats("Level");
 	}
 	
 }

@@ -356,7 +356,7 @@ public class objMeteor : MonoBehaviour
         horDirect *= -1;
         verDirect *= -1;
         gameObject.transform.localPosition = new Vector3(whiteObj.transform.localPosition.x, whiteObj.transform.localPosition.y, 0);
-        if (int.Parse(dataSystem.getOption("SOUND").ToString()) == 1)
+        if (int.Parse(dataSystem.getOption("SOUND")) == 1)
         {
             whiteObj.GetComponent<AudioSource>().enabled = false;
             // Disabling and then enabling the AudioSource replays its clip.

@@ -22,8 +22,8 @@ public class objPage2Event : MonoBehaviour
 	public void OnReceived() {
 		
 		// Toggles the stored "RECEIVED" option between "0" and "1".
-		dataSystem.setOption("RECEIVED",int.Parse(dataSystem.getOption("RECEIVED").ToString()) == 1 ? "0" : "1");
-		transform.FindChild("btnReceived/Background").GetComponent<UISprite>().spriteName = "ranking_icon_push_" + (int.Parse(dataSystem.getOption("RECEIVED").ToString()) == 1 ? "on" : "off");
+		dataSystem.setOption("RECEIVED",int.Parse(dataSystem.getOption("RECEIVED")) == 1 ? "0" : "1");
+		transform.FindChild("btnReceived/Background").GetComponent<UISprite>().spriteName = "ranking_icon_push_" + (int.Parse(dataSystem.getOption("RECEIVED")) == 1 ? "on" : "off");
 	}
 	
 	// 선물 보내기
@@ -38,7 +38,7 @@ public class objPage2Event : MonoBehaviour
 		inStatus	= false;
 		
 		Hashtable udata = new Hashtable();
-		udata.Add("USRCODE"	, dataSystem.getUserStats("USRCODE").ToString());
+		udata.Add("USRCODE"	, dataSystem.getUserStats("USRCODE"));
 		udata.Add("TG"		, inCode);
 					
 		WWW www	= SimpleWWW.ConnWWW.url("/request/send",udata);
@@ -58,7 +58,7 @@ public class objPage2Event : MonoBehaviour
 			} else {
 				// Records the time from which this friend may be sent to again: current Unix time
 				// plus the send interval.
-				dataSystem.setFriend(outCode,"Point",(int.Parse(dataSystem.checkUnixtime().ToString()) + dataSystem.checkSendPointTime).ToString());
+				dataSystem.setFriend(outCode,"Point",(dataSystem.checkUnixtime() + dataSystem.checkSendPointTime).ToString());
 			}
 		}
 		inStatus = true;

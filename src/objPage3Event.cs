@@ -54,7 +54,7 @@ public class objPage3Event : MonoBehaviour
 	
 	private IEnumerator WaitRewardRequest() {
 		Hashtable udata = new Hashtable();
-		udata.Add("USRCODE"			, dataSystem.getUserStats("USRCODE").ToString());
+		udata.Add("USRCODE"			, dataSystem.getUserStats("USRCODE"));
 		udata.Add("CODE"			, inCode);
 					
 		WWW www	= SimpleWWW.ConnWWW.url("/request/reward",udata);
@@ -70,12 +70,12 @@ public class objPage3Event : MonoBehaviour
 		if(data[0].AsInt != 1) {
 			dataLog.systemMessage(dataUtil.loadLocale("system_locale",dataSystem.getOption("LANG"),1));
 		} else {
-			dataSystem.setUserStats("Cash"			, data[1][0].Value.ToString());
-			dataSystem.setUserStats("Gold"			, data[1][1].Value.ToString());
-			dataSystem.setUserStats("ActionPoint"	, data[1][2].Value.ToString());
+			dataSystem.setUserStats("Cash"			, data[1][0].Value);
+			dataSystem.setUserStats("Gold"			, data[1][1].Value);
+			dataSystem.setUserStats("ActionPoint"	, data[1][2].Value);
 			
 			// At or above the action point cap, chkActionDate is set to -1.
-			if(int.Parse(data[1][2].Value.ToString()) >= dataSystem.maxActionPoint) {
+			if(int.Parse(data[1][2].Value) >= dataSystem.maxActionPoint) {
 				dataSystem.chkActionDate	= -1;
 			}
 			// The reward controls are hidden only after the server confirms, so a failure allows
@@ -89,7 +89,7 @@ public class objPage3Event : MonoBehaviour
 	
 	private IEnumerator WaitDropRequest() {
 		Hashtable udata = new Hashtable();
-		udata.Add("USRCODE"			, dataSystem.getUserStats("USRCODE").ToString());
+		udata.Add("USRCODE"			, dataSystem.getUserStats("USRCODE"));
 		udata.Add("CODE"			, inCode);
 					
 		WWW www	= SimpleWWW.ConnWWW.url("/message/drop",udata);

@@ -17,7 +17,7 @@ public class objPage3Message : MonoBehaviour {
 	IEnumerator WaitMessageRequest() {
 		
 		Hashtable udata = new Hashtable();
-		udata.Add("USRCODE", dataSystem.getUserStats("USRCODE").ToString());
+		udata.Add("USRCODE", dataSystem.getUserStats("USRCODE"));
 		udata.Add("LANG", dataSystem.getOption("LANG"));
 		
 		WWW www = SimpleWWW.ConnWWW.url("/message/get", udata);
@@ -44,11 +44,11 @@ public class objPage3Message : MonoBehaviour {
 					GameObject item = NGUITools.AddChild(this.gameObject, Resources.Load("Page/ItemMessage") as GameObject) as GameObject;
 					item.name = "ItemMessage_" + (m+1);
 					item.GetComponent<objPage3Event>().setData(
-						data[1][m]["MCODE"].Value.ToString(),
-						data[1][m]["Late"].Value.ToString(),
-						data[1][m]["Msg"].Value.ToString(),
+						data[1][m]["MCODE"].Value,
+						data[1][m]["Late"].Value,
+						data[1][m]["Msg"].Value,
 						data[1][m]["Type"].AsInt,
-						data[1][m]["Value"].Value.ToString(),
+						data[1][m]["Value"].Value,
 						data[1][m]["Status"].AsInt
 					);
 					

@@ -36,7 +36,7 @@ public class objPage4Options : MonoBehaviour {
 	/// </summary>
 	void changeOption(string m, int p) {
 		
-		dataSystem.setOption(m, int.Parse(dataSystem.getOption(m).ToString()) == 1 ? "0" : "1");
+		dataSystem.setOption(m, int.Parse(dataSystem.getOption(m)) == 1 ? "0" : "1");
 		
 		setOption(m, p);
 		
@@ -52,13 +52,13 @@ public class objPage4Options : MonoBehaviour {
 				case "TUTORIAL":
 					break;
 				default:
-					(transform.FindChild("grpOptions/btn" + m)).GetComponent<UISprite>().spriteName = "options_" + m.ToLower() + "_" + (int.Parse(dataSystem.getOption(m).ToString()) == 1 ? "on" : "off");
+					(transform.FindChild("grpOptions/btn" + m)).GetComponent<UISprite>().spriteName = "options_" + m.ToLower() + "_" + (int.Parse(dataSystem.getOption(m)) == 1 ? "on" : "off");
 					break;
 			}
 			
 		}
 		
-		(transform.FindChild("grpOptions/btn" + m + "/Label")).GetComponent<UILabel>().text = dataUtil.loadLocale("options_locale", dataSystem.getOption("LANG"), p).ToString();
+		(transform.FindChild("grpOptions/btn" + m + "/Label")).GetComponent<UILabel>().text = dataUtil.loadLocale("options_locale", dataSystem.getOption("LANG"), p);
 		
 	}
 	

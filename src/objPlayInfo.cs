@@ -26,7 +26,7 @@ public class objPlayInfo : MonoBehaviour
 		
 		transform.Find("PlayTime").GetComponent<UILabel>().text			= dataUtil.loadLocale("charstats_locale",dataSystem.getOption("LANG"),4);
 		// The stored play time is a count of seconds and must parse as an integer.
-		int _mtime		= int.Parse(dataSystem.getPlayInfo("PLAYTIME").ToString());
+		int _mtime		= int.Parse(dataSystem.getPlayInfo("PLAYTIME"));
 		// Whole hours, minutes, then leftover seconds; e.g. 3725 gives 1 h, 2 min, 5 s.
 		int _hour 		= (int)Mathf.Floor(_mtime/3600);
 		int _min 		= (int)Mathf.Floor((_mtime-_hour*3600)/60);

@@ -39,7 +39,7 @@ public class objProfile : MonoBehaviour
 	private void selectAbility(int n) {
 		// A positive status means the ability is owned, so picking it only switches the active
 		// one.
-		if(int.Parse(dataSystem.getCharStats("AbilityStatus" + n).ToString()) > 0) {
+		if(int.Parse(dataSystem.getCharStats("AbilityStatus" + n)) > 0) {
 			if(useAbilityNumber != n) {
 				dataSystem.setCharStats("AbilityUse",n.ToString());
 				useAbilityNumber = n;
@@ -70,12 +70,12 @@ public class objProfile : MonoBehaviour
 	private void checkAbility() {
 		for(int i=1;i<=3;i++) {
 			// Slots not owned are left with their scene sprite.
-			if(int.Parse(dataSystem.getCharStats("AbilityStatus" + i).ToString()) > 0) {
+			if(int.Parse(dataSystem.getCharStats("AbilityStatus" + i)) > 0) {
 				GameObject objAbility	= transform.Find("grpAbility/Ability_" + i).gameObject;
 				// Sprite names are split on "_" and their third part is set to "on" or "off";
 				// names need at least three parts.
 				string[] abilityHolder	= objAbility.GetComponent<UISprite>().spriteName.Split("_"[0]);
-				abilityHolder[2]		= int.Parse(dataSystem.getCharStats("AbilityUse").ToString()) == i ? "on" : "off";
+				abilityHolder[2]		= int.Parse(dataSystem.getCharStats("AbilityUse")) == i ? "on" : "off";
 				objAbility.GetComponent<UISprite>().spriteName = string.Join("_",abilityHolder);
 			}
 		}
