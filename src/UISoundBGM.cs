@@ -22,8 +22,8 @@ public class UISoundBGM : MonoBehaviour {
 
             inSound = int.Parse(dataSystem.getOption("BGM"));
 
-            GetComponent < AudioSource > ().mute = (inSound == 1) ? false : true;
-            GetComponent < AudioSource > ().enabled = (inSound == 1) ? true : false;
+            GetComponent < AudioSource > ().mute = inSound != 1;
+            GetComponent < AudioSource > ().enabled = inSound == 1;
         }
     }
 }

@@ -40,7 +40,7 @@ public class UISoundEFT : MonoBehaviour {
             {
 
                 // A plain audio source plays only when sound is on and inEnabled is set.
-                GetComponent < AudioSource > ().enabled = ((inSound == 1) ? (inEnabled ? true : false) : false) ? true : false;
+                GetComponent < AudioSource > ().enabled = inSound == 1 && inEnabled;
             }
         }
     }

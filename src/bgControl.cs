@@ -18,7 +18,7 @@ public class bgControl : MonoBehaviour {
 		Play_PanelBackground.GetComponent<UISprite>().width = 900;
 		Play_PanelBackground.GetComponent<UISprite>().height = 480;
 
-		objChar = GameObject.Find("Character").gameObject;
+		objChar = GameObject.Find("Character");
 	}
 	
 	// Update is called once per frame

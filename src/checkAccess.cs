@@ -71,7 +71,7 @@ public class checkAccess : MonoBehaviour {
 	}
 	
 	public void setStatus () {
-		inStatus = (inStatus ? false : true);
+		inStatus = !inStatus;
 	}
 	
 	bool checkInternet () {

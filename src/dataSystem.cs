@@ -260,9 +260,7 @@ public class dataSystem : MonoBehaviour
 		
 	static string checkLanguage(string n)
 	{
-		string ret = n;
-
-		return ret;
+		return n;
 	}
 
 	public static string checkCountry(string n)
@@ -409,9 +407,9 @@ public class dataSystem : MonoBehaviour
 	
 		// An ability turns on only if its status is above 0 and AbilityUse matches its slot number
 		// (1 magnet, 2 shield, 3 double gold).
-		setMagnet(Int32.Parse(getCharStats("AbilityStatus1")) > 0 ? Int32.Parse(getCharStats("AbilityUse")) == 1 ? true : false : false);
-		setShield(Int32.Parse(getCharStats("AbilityStatus2")) > 0 ? Int32.Parse(getCharStats("AbilityUse")) == 2 ? true : false : false);
-		setDoubleGold(Int32.Parse(getCharStats("AbilityStatus3")) > 0 ? Int32.Parse(getCharStats("AbilityUse")) == 3 ? true : false : false);
+		setMagnet(Int32.Parse(getCharStats("AbilityStatus1")) > 0 && Int32.Parse(getCharStats("AbilityUse")) == 1);
+		setShield(Int32.Parse(getCharStats("AbilityStatus2")) > 0 && Int32.Parse(getCharStats("AbilityUse")) == 2);
+		setDoubleGold(Int32.Parse(getCharStats("AbilityStatus3")) > 0 && Int32.Parse(getCharStats("AbilityUse")) == 3);
 
 		gameStatus = true;
 		pauseStatus = true;
@@ -762,7 +760,7 @@ public class dataSystem : MonoBehaviour
 	{
 		// An effect is active if either the permanent flag or the in-game buff flag is set. The
 		// same rule applies to the other paired flags below.
-		return chrMagnet == true ? chrMagnet : chrBufMagnet;
+		return chrMagnet || chrBufMagnet;
 	}
 	public static void setMagnet(bool n)
 	{
@@ -774,7 +772,7 @@ public class dataSystem : MonoBehaviour
 	}
 	public static bool getShield()
 	{
-		return chrShield == true ? chrShield : chrBufShield;
+		return chrShield || chrBufShield;
 	}
 	public static void setShield(bool n)
 	{
@@ -814,7 +812,7 @@ public class dataSystem : MonoBehaviour
 
 	public static bool getDoubleScore()
 	{
-		return chrDoubleScore == true ? chrDoubleScore : chrBufDoubleScore;
+		return chrDoubleScore || chrBufDoubleScore;
 	}
 	public static void setDoubleScore(bool n)
 	{
@@ -827,7 +825,7 @@ public class dataSystem : MonoBehaviour
 
 	public static bool getDoubleDamage()
 	{
-		return chrDoubleDamage == true ? chrDoubleDamage : chrBufDoubleDamage;
+		return chrDoubleDamage || chrBufDoubleDamage;
 	}
 	public static void setDoubleDamage(bool n)
 	{
@@ -840,7 +838,7 @@ public class dataSystem : MonoBehaviour
 
 	public static bool getDoubleGold()
 	{
-		return chrDoubleGold == true ? chrDoubleGold : chrBufDoubleGold;
+		return chrDoubleGold || chrBufDoubleGold;
 	}
 	public static void setDoubleGold(bool n)
 	{
@@ -853,7 +851,7 @@ public class dataSystem : MonoBehaviour
 
 	public static bool getDoubleExp()
 	{
-		return chrDoubleExp == true ? chrDoubleExp : chrBufDoubleExp;
+		return chrDoubleExp || chrBufDoubleExp;
 	}
 	public static void setDoubleExp(bool n)
 	{
@@ -917,7 +915,7 @@ public class dataSystem : MonoBehaviour
 
 	public static bool checkItemStats(int n)
 	{
-		return dataItemStats.Contains(n) ? true : false;
+		return dataItemStats.Contains(n);
 
 	}
 
@@ -1206,7 +1204,7 @@ public class dataSystem : MonoBehaviour
 	public static bool getStatus()
 	{
 		// True only while the game is running and pauseStatus is true.
-		return ( gameStatus == true && pauseStatus == true ? true : false );
+		return gameStatus && pauseStatus;
 	}
 
 	public static float getWidth()

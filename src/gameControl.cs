@@ -146,7 +146,7 @@ public class gameControl : MonoBehaviour {
         if (dataSystem.getStatus() && inStatus) {
 
             LeftSprite.spriteName = "btn_arrow_left_hover";
-            changeMotion("02", inDirect ? true : false);
+            changeMotion("02", inDirect);
 
             inDirect = false;
 
@@ -168,7 +168,7 @@ public class gameControl : MonoBehaviour {
         if (dataSystem.getStatus() && inStatus) {
 
             RightSprite.spriteName = "btn_arrow_right_hover";
-            changeMotion("07", inDirect ? false : true);
+            changeMotion("07", !inDirect);
 
             inDirect = true;
 
@@ -339,7 +339,7 @@ public class gameControl : MonoBehaviour {
         PauseSprite.spriteName = "btn_pause_hover";
 
         PanelPause.SetActive(dataSystem.pauseStatus);
-        dataSystem.pauseStatus = dataSystem.pauseStatus ? false : true;
+        dataSystem.pauseStatus = !dataSystem.pauseStatus;
         btnLeft.SetActive(dataSystem.pauseStatus);
         btnRight.SetActive(dataSystem.pauseStatus);
         btnFire.SetActive(dataSystem.pauseStatus);

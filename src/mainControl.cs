@@ -20,7 +20,7 @@ public class mainControl : MonoBehaviour {
 	void onQuit() {
 		// Only one confirmation box is allowed; while it is open, holding the button adds no more.
 		if(GameObject.Find("WrapBox") == null) {
-			GameObject wrapBox = NGUITools.AddChild(GameObject.Find("UI Root/Camera/Anchor"), Resources.Load("WrapBox") as GameObject) as GameObject;
+			GameObject wrapBox = NGUITools.AddChild(GameObject.Find("UI Root/Camera/Anchor"), Resources.Load("WrapBox") as GameObject);
 			wrapBox.GetComponent<plugWrapBox>().setConfirmType(true);
 			wrapBox.GetComponent<plugWrapBox>().setText(
 				dataUtil.loadLocale("system_locale", dataSystem.getOption("LANG"), 19),

@@ -13,7 +13,7 @@ public class objBlink : MonoBehaviour {
         if (blinkTime > Time.time) {
             // Ceil(t*6) changes parity every 1/6 second, so each visible or hidden phase lasts
             // that long.
-            gameObject.renderer.enabled = (Mathf.Ceil(Time.time*6) % 2) == 0 ? false : true;
+            gameObject.renderer.enabled = (Mathf.Ceil(Time.time*6) % 2) != 0;
         }
         else {
             if (destroyStatus) {

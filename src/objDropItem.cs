@@ -19,7 +19,7 @@ public class objDropItem : MonoBehaviour {
             Destroy(gameObject);
         }
         // Path must match the scene, otherwise Find returns null and this line throws.
-        this.objChar = GameObject.Find("UI Root/Camera/Anchor/GamePanel/Character").gameObject;
+        this.objChar = GameObject.Find("UI Root/Camera/Anchor/GamePanel/Character");
     }
 
     void FixedUpdate() {

@@ -31,9 +31,9 @@ public class objFacebookRanking : MonoBehaviour {
 	
 	public void setUser(string _name,string _level,string _profile,string _score,string _ranking, bool _u_type) {
 		
-		setName(_name != string.Empty ? _name : string.Empty);
-		setLevel(_level != string.Empty ? _level : string.Empty);
-		setScore(_score != string.Empty ? _score : string.Empty);
+		setName(_name);
+		setLevel(_level);
+		setScore(_score);
 		// The rank shows only when the score parses above zero; an empty rank or a zero or
 		// negative score gives 0, drawn as "-". A non-numeric score throws here.
 		setRanking(_ranking != string.Empty ? int.Parse(_score) > 0 ? int.Parse(_ranking) : 0 : 0);
@@ -98,7 +98,7 @@ public class objFacebookRanking : MonoBehaviour {
 		transform.FindChild("Level").gameObject.SetActive(false);
 		
 		// Only a value of 1 leaves the invite button active.
-		inStatus = n == 1 ? true : false;
+		inStatus = n == 1;
 		
 		if(!inStatus) {
 			transform.FindChild("btnInvite/Background").GetComponent<UISprite>().color = new Color32(128,128,128,255);

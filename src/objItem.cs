@@ -97,7 +97,7 @@ public class objItem : MonoBehaviour {
 		Hashtable gachaData = dataSystem.getItemRefStats(dataSystem.useItemIdx_100);
 		if(dataSystem.getCash() >= int.Parse(gachaData["Cash"].ToString())) {
 			
-			GameObject wrapBox = NGUITools.AddChild(GameObject.Find("UI Root/Camera/Anchor"), Resources.Load("WrapBox") as GameObject) as GameObject;
+			GameObject wrapBox = NGUITools.AddChild(GameObject.Find("UI Root/Camera/Anchor"), Resources.Load("WrapBox") as GameObject);
 			wrapBox.GetComponent<plugWrapBox>().setText(
 				gachaData["Name"].ToString(),
 				gachaData["Summary"].ToString().Replace("\\r\\n", "\n") + "\n" + dataUtil.loadLocale("shop_locale", dataSystem.getOption("LANG"), 11),
@@ -111,7 +111,7 @@ public class objItem : MonoBehaviour {
 			// The shortfall in cash. Example: 30 owned against a price of 50 gives 20.
 			int inNeedCrystal = Mathf.Abs(dataSystem.getCash() - int.Parse(gachaData["Cash"].ToString()));
 			
-			GameObject wrapBox = NGUITools.AddChild(GameObject.Find("UI Root/Camera/Anchor"), Resources.Load("WrapBox") as GameObject) as GameObject;
+			GameObject wrapBox = NGUITools.AddChild(GameObject.Find("UI Root/Camera/Anchor"), Resources.Load("WrapBox") as GameObject);
 			wrapBox.GetComponent<plugWrapBox>().setText(
 				dataUtil.loadLocale("system_locale", dataSystem.getOption("LANG"), 19),
 				dataUtil.loadLocale("shop_locale", dataSystem.getOption("LANG"), 4, new string[] { inNeedCrystal.ToString() }) + "\n" + dataUtil.loadLocale("shop_locale", dataSystem.getOption("LANG"), 11),
@@ -157,14 +157,14 @@ public class objItem : MonoBehaviour {
 		loadData();
 		
 		if(itemData.Contains("Type")) {
-			objInfo.gameObject.GetComponent<objInfo>().setItemInfo(itemData);
+			objInfo.GetComponent<objInfo>().setItemInfo(itemData);
 		} else {
-			objInfo.gameObject.GetComponent<objInfo>().resetItemInfo();
+			objInfo.GetComponent<objInfo>().resetItemInfo();
 		}
 		
 		// Points the shared buy button at this slot so a purchase uses its current item number.
-		objInfo.gameObject.transform.FindChild("btnBuy").gameObject.GetComponent<objBuyItem>().ItemNo = ItemNo;
-		objInfo.gameObject.transform.FindChild("btnBuy").gameObject.GetComponent<objBuyItem>().ItemObject = this.gameObject;
+		objInfo.transform.FindChild("btnBuy").gameObject.GetComponent<objBuyItem>().ItemNo = ItemNo;
+		objInfo.transform.FindChild("btnBuy").gameObject.GetComponent<objBuyItem>().ItemObject = this.gameObject;
 		
 		yield return new WaitForSeconds(1);
 		

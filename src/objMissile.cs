@@ -44,13 +44,13 @@ public class objMissile : MonoBehaviour {
                         instObject.transform.localPosition = transform.localPosition;
                         instObject.GetComponent<UISprite>().height = (int)(transform.localPosition.y - blkTop - 20);
                         instObject.GetComponent<BoxCollider>().size = new Vector3(instObject.GetComponent<BoxCollider>().size.x, instObject.GetComponent<UISprite>().height, instObject.GetComponent<BoxCollider>().size.z);
-                        instObject.GetComponent<BoxCollider>().center = new Vector3(0f, (float)-(instObject.GetComponent<UISprite>().height / 2), 0f);
+                        instObject.GetComponent<BoxCollider>().center = new Vector3(0f, -(instObject.GetComponent<UISprite>().height / 2), 0f);
                     }
                     // The original is cut to what lies below the block and moved to 10 above the
                     // block bottom.
                     thisSprite.height -= (int)(transform.localPosition.y - blkBottom);
                     GetComponent<BoxCollider>().size = new Vector3(GetComponent<BoxCollider>().size.x, thisSprite.height, GetComponent<BoxCollider>().size.z);
-                    GetComponent<BoxCollider>().center = new Vector3(0f, (float)-(thisSprite.height / 2), 0f);
+                    GetComponent<BoxCollider>().center = new Vector3(0f, -(thisSprite.height / 2), 0f);
                     transform.localPosition = new Vector3(transform.localPosition.x, blkBottom + 10, transform.localPosition.z);
                 }
                 break;

@@ -41,7 +41,7 @@ public class objPage3Message : MonoBehaviour {
 				// ItemMessage_3.
 				for(int m=0;m<data[1].Count;m++) {
 					
-					GameObject item = NGUITools.AddChild(this.gameObject, Resources.Load("Page/ItemMessage") as GameObject) as GameObject;
+					GameObject item = NGUITools.AddChild(this.gameObject, Resources.Load("Page/ItemMessage") as GameObject);
 					item.name = "ItemMessage_" + (m+1);
 					item.GetComponent<objPage3Event>().setData(
 						data[1][m]["MCODE"].Value,

@@ -183,7 +183,7 @@ public class objPageEvent : MonoBehaviour {
 		while(useFlare < maxFlare) {
 			
 			foreach(GameObject obj in arrFlare) {
-				obj.SetActive(useFlare%2 == 0 ? true : false);
+				obj.SetActive(useFlare%2 == 0);
 			}
 			
 			yield return new WaitForSeconds(Random.Range(1, 10) * 0.05f);

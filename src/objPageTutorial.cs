@@ -36,7 +36,7 @@ public class objPageTutorial : MonoBehaviour {
 	void selectPage() {
 		for(int i=1;i<=maxPage;i++) {
 			if(transform.FindChild("grpPage/Page_" + i) != null) {
-				(transform.FindChild("grpPage/Page_" + i)).gameObject.SetActive(usePage == i ? true : false);
+				(transform.FindChild("grpPage/Page_" + i)).gameObject.SetActive(usePage == i);
 			}
 		}
 	}

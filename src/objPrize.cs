@@ -69,7 +69,7 @@ public class objPrize : MonoBehaviour {
 			
 			string[] coord = itemCreatePosition[UnityEngine.Random.Range(0, itemCreatePosition.Length)].Split(","[0]);
 			
-			GameObject item = NGUITools.AddChild(this.gameObject, itemSample) as GameObject;
+			GameObject item = NGUITools.AddChild(this.gameObject, itemSample);
 			item.GetComponent<UISprite>().spriteName = "shop_item_" + itemCreateIndex[UnityEngine.Random.Range(0, itemCreateIndex.Length)];
 			item.transform.localPosition = new Vector3(float.Parse(coord[0]), float.Parse(coord[1]), 0);
 			item.GetComponent<TweenPosition>().from = new Vector3(float.Parse(coord[0]), float.Parse(coord[1]), 0);
@@ -110,7 +110,7 @@ public class objPrize : MonoBehaviour {
 
 		GameObject gainItemBox = transform.FindChild("PrizeItem").gameObject;
 		gainItemBox.GetComponent<UISprite>().spriteName = sprName;
-		((UISprite)gainItemBox.GetComponent<UISprite>()).MakePixelPerfect();
+		gainItemBox.GetComponent<UISprite>().MakePixelPerfect();
 		gainItemBox.SetActive(true);
 		
 		yield return new WaitForSeconds(1);

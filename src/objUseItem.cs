@@ -30,7 +30,7 @@ public class objUseItem : MonoBehaviour {
                     } else {
                         // Overlay goes from 1 at use to 0 at ready; e.g. 1s into a 4s recharge
                         // gives 0.75.
-                        this.objProgress.GetComponent<UISprite>().fillAmount = 1F - ((Time.time - idleTime) / (checkTime - idleTime) * 1F);
+                        this.objProgress.GetComponent<UISprite>().fillAmount = 1F - ((Time.time - idleTime) / (checkTime - idleTime));
                     }
                 }
             } else {

@@ -4,9 +4,9 @@ public class objWorldRanking : MonoBehaviour {
 	
 	public void setUser(string _name,string _level,string _flag,string _score,string _ranking) {
 		
-		setName(_name != string.Empty ? _name : string.Empty);
-		setLevel(_level != string.Empty ? _level : string.Empty);
-		setScore(_score != string.Empty ? _score : string.Empty);
+		setName(_name);
+		setLevel(_level);
+		setScore(_score);
 		// An empty country code falls back to "EN".
 		setFlag(_flag != string.Empty ? _flag : "EN");
 		// As with friend rows, an empty rank or a score not above zero shows as "-".
@@ -22,9 +22,9 @@ public class objWorldRanking : MonoBehaviour {
 	
 	public void setWorld(string _name,string _level,string _flag,string _score,string _ranking) {
 		
-		setName(_name != string.Empty ? _name : string.Empty);
-		setLevel(_level != string.Empty ? _level : string.Empty);
-		setScore(_score != string.Empty ? _score : string.Empty);
+		setName(_name);
+		setLevel(_level);
+		setScore(_score);
 		setFlag(_flag != string.Empty ? _flag : "EN");
 		setRanking(_ranking != string.Empty ? int.Parse(_score) > 0 ? int.Parse(_ranking) : 0 : 0);
 		
@@ -70,7 +70,7 @@ public class objWorldRanking : MonoBehaviour {
 	public void setHighlight() {
 		
 		TweenColor h = this.gameObject.AddComponent<TweenColor>();
-		h.to = new Color32(byte.Parse("255"),byte.Parse("105"),byte.Parse("255"),byte.Parse("255"));
+		h.to = new Color32(255,105,255,255);
 		
 		// The colour tween rises to full and back to zero in each 2-second loop, so the row pulses
 		// toward the target colour.

@@ -22,7 +22,7 @@ public class plugWrapBox : MonoBehaviour {
 	// Use this for initialization
 	void Awake() {
 		
-		if(GameObject.Find(objName) != null && GameObject.Find(objName).gameObject != this.gameObject) {
+		if(GameObject.Find(objName) != null && GameObject.Find(objName) != this.gameObject) {
 			Destroy(this.gameObject);
 		}
 		

@@ -27,7 +27,7 @@ public class textNumbering : MonoBehaviour {
         foreach (Transform child in transform) {
             Destroy(child.gameObject);
         }
-        string strInputString = inputString.ToString();
+        string strInputString = inputString;
         for (int i=0;i < strInputString.Length;i++) {
             string strObjName;
             if (repString.Contains(strInputString[i].ToString())) {
