@@ -1,4 +1,4 @@
-// A small scene of the example that holds the device bridge and the small behaviours (J49, J50):
+// A small scene of the example that holds the device bridge and the small behaviours:
 // dotnet run --project example -- --scene Test
 using UnityEngine;
 
